@@ -1,0 +1,8 @@
+namespace Garterel
+{
+    public interface CH_I_HTM
+    {
+       string  To_HTM();
+    }
+   
+}
