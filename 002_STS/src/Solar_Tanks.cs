@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bibli.Document;
 using Bibli;
-using Bibli.XML;
-using Bibli.Graph;
 using System.Collections;
-using Bibli.Math;
 
 
 namespace STS
