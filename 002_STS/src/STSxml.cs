@@ -305,8 +305,9 @@ namespace STS
 		{
 			Solar_Tank n = new Solar_Tank();
 			// For method A the tank is always given mode 1. For other methods it takes this
-			// system's Mode. Either way, the backup heater is set to inside, and aname is not
-			// stored on the tank.
+			// system's Mode. Either way, the backup heater is set to inside, and aname is the
+			// tank's Name.
+			n.Name = aname;
 			if(method == (int)Method_choose.Method_A){n.Mode = 1;n.backup_heat_inside  = true; this.Solar_Tanks.Add(n);}
 			else {n.backup_heat_inside = true; n.Mode = this.Mode; this.Solar_Tanks.Add(n);}
 			

@@ -246,7 +246,8 @@ namespace STS
 
         virtual public void Method_A()
         {
-            // A_perform_Qsol_an must set i_QW_sol_use_an's solar share before the monthly split.
+            // A_perform_Qsol_an must set o_QW_sol_an, the solar share of i_QW_sol_use_an, before
+            // the monthly split.
             // The monthly values must exist before losses are summed.
             A_init();
             A_perform_Qsol_an();
@@ -265,7 +266,7 @@ namespace STS
                 // Scales the yearly solar contribution by this month's share of yearly
                 // irradiation, weighted by the month length Tm over the yearly total Tan. A month
                 // with half the average weighted irradiation gets half of the yearly share.
-                _QW_sol_m[i] = _collector.Im(_Climat.Month) * _Climat.Tm / (_collector.Ian * _Climat.Tan) * i_QW_sol_use_an;
+                _QW_sol_m[i] = _collector.Im(_Climat.Month) * _Climat.Tm / (_collector.Ian * _Climat.Tan) * _QW_sol_an;
                 // Each month is clamped to the range 0 to the yearly hot water need, so one
                 // outlier month can never exceed the whole year's demand.
                 if (_QW_sol_m[i] < 0)

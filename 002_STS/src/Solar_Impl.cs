@@ -518,6 +518,7 @@ namespace STS
             this.faux = Bibli.CS_Convert.stringtodouble(node.Fieldnode("faux").Value);
             this.Vbu = Bibli.CS_Convert.stringtodouble(node.Fieldnode("Vbu").Value);
             this.x = Convert.ToInt32(node.Fieldnode("x").Value);
+            this.Userdata_Ust = Convert.ToBoolean(node.Fieldnode("Userdata_Ust").Value);
             this.i_setpoint_h = Bibli.CS_Convert.stringtodouble(node.Fieldnode("setpoint_h").Value);
         }
 
@@ -1112,7 +1113,7 @@ namespace STS
             set { _Qbu_ls_nom = value; }
         }
 
-        private double[] i_Wbu_nom_m
+        public double[] i_Wbu_nom_m
         {
             get { return _Wbu_nom_m; }
             set { _Wbu_nom_m = value; }
