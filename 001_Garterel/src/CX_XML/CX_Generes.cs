@@ -25,9 +25,8 @@ namespace CX_XML
 		{
 			pathserver=mpathserver;
 			nd =new XmlDocument();
-			// The filexml argument is not used; the project file is always mprojet.xml under
-			// pathserver.
-			nd.Load(pathserver + "/mprojet.xml");
+			// filexml is taken under pathserver, unless it is a full path.
+			nd.Load(Path.Combine(pathserver, filexml));
 			name_el=new ArrayList();
 			// Pages are generated right away, so building the object writes files to disk.
 			Generes_page_htm();		}
@@ -63,35 +62,31 @@ namespace CX_XML
 			CX_node nodeseul=new CX_node();
 			for (int i=0;i < name_el.Count;i++)
 			{
-				// The name is used as an XPath relative to the document, so only top-level
-				// elements match and any other name returns null.
-				XmlNode adr=nd.SelectSingleNode(name_el[i]+"[1]");
-				int j=0;
-				// This inner loop advances the same index i as the outer loop.
-				for (;i < adr.ChildNodes.Count;i++)
+				// The first element of that name, wherever it stands in the document.
+				XmlNode adr=nd.SelectSingleNode("//"+name_el[i]+"[1]");
+				StreamWriter s=new StreamWriter(pathserver+"/"+adr.LocalName+".htm");
+				//<HTML>
+				s.WriteLine("<HTML>");
+				s.WriteLine("<HEAD>");
+				s.WriteLine("</HEAD>");
+				s.WriteLine("<BODY>");
+				s.WriteLine("<TABLE>");
+				gc.codehtm="";
+				for (int j=0;j < adr.ChildNodes.Count;j++)
 				{
-					// Each pass reopens the same file named after the element, so only the last
-					// pass's content remains.
-					StreamWriter s=new StreamWriter(pathserver+"/"+adr.LocalName+".htm");
-					//<HTML>
-					s.WriteLine("<HTML>");
-					s.WriteLine("<HEAD>");
-					s.WriteLine("</HEAD>");
-					s.WriteLine("<BODY>");
-					s.WriteLine("<TABLE>");
-					if (!adr.ChildNodes[i].HasChildNodes)
+					// A field holds only its value as text.
+					if (adr.ChildNodes[j].FirstChild is XmlText)
 					{
-						// j stays 0, so the first child is always passed as the model node.
-						gc.ReadNode(adr.ChildNodes[i],adr.ChildNodes[j]);
-						s.WriteLine(gc.codehtm);
+						gc.ReadNode(adr.ChildNodes[j],adr.ChildNodes[j]);
 					}
-					s.WriteLine("</TABLE>");
-					s.WriteLine("</BODY>");
-					s.WriteLine("</HTML>");
-					s.Flush();
-					s.Close();
-					s=null;
 				}
+				s.WriteLine(gc.codehtm);
+				s.WriteLine("</TABLE>");
+				s.WriteLine("</BODY>");
+				s.WriteLine("</HTML>");
+				s.Flush();
+				s.Close();
+				s=null;
 			}
 		}
 

@@ -128,12 +128,11 @@ namespace CX_XML
 		{int fin=0;
 		string s="";
 			fin=Balise_ouverture(ref Ligne);
-			// Only keeps text when the next '<' lies past index 1; it takes the text up to one
-			// character before that '<', so the last character before the tag is dropped.
-			if (fin-1>0)
+			// Keeps the text up to the next '<', when there is any before it.
+			if (fin>0)
 				{
 			  
-				s=Ligne.Substring(0,fin-1);
+				s=Ligne.Substring(0,fin);
 				}
 			return s.Trim();
 		}
@@ -265,8 +264,8 @@ namespace CX_XML
 		}
 		public void SaveforXsl(string file,string FileXslnoPtah) 
         {StreamWriter E=new StreamWriter(file);
-         E.WriteLine("<?xml-stylesheet type="+((char)34)+"text/xsl"+((char)34)+" href="+((char)34)+FileXslnoPtah+((char)34)+"?>");
          E.WriteLine("<?xml version="+((char)34)+"1.0"+((char)34)+" encoding="+((char)34)+"UTF-8"+((char)34)+" ?>");
+         E.WriteLine("<?xml-stylesheet type="+((char)34)+"text/xsl"+((char)34)+" href="+((char)34)+FileXslnoPtah+((char)34)+"?>");
          E.Write(this.node.ToXml());
          E.Flush();E.Close();
         }

@@ -375,7 +375,9 @@ namespace CX_XML
             }
             if (Nodes.Count > 1)
                 R = R + "</li>" + '\r' + '\n';
-            R = R + "</xsl:template>" + '\r' + '\n';
+            // Only a node with children opened a template above.
+            if (Nodes.Count > 0)
+                R = R + "</xsl:template>" + '\r' + '\n';
 
             // Recurses with the same skip rule so each adjacent run of same-named children emits
             // one template.

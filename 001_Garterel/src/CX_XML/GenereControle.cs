@@ -102,8 +102,8 @@ namespace CX_XML
 			}
 			else
 				n_sousnoeud=true;
-			// Only VISIBLE="1" produces HTML; the result is appended to codehtm, which is never
-			// cleared.
+			// Only VISIBLE="1" produces HTML; the result is appended to codehtm, which
+			// Generes_page_htm clears for each page.
 			if (n_visible==1)
 				Remplissage();
 		}
