@@ -23,6 +23,7 @@ namespace Bibli
 			Ecart_Type=m_Ecart_type(_nb);
 			valeur_max=m_Max(_nb);
 			valeur_min=m_Min(_nb);
+			valeur_Somme=m_Somme(_nb);
 		}
 		public double m_Loi_Normale(double X)
 		{

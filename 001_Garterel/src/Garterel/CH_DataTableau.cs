@@ -24,7 +24,8 @@ namespace Garterel
 
         private void tableau_dimension()
         {
-            tabe = new CH_tableau(mds.Tables[0].Rows.Count, mds.Tables[0].Columns.Count);
+            // One row for the titles, then one for each data row.
+            tabe = new CH_tableau(mds.Tables[0].Rows.Count + 1, mds.Tables[0].Columns.Count);
             tabe.csclass = "'Table'";
             tabe.border = "0";
             
@@ -44,7 +45,6 @@ namespace Garterel
             for (int C = 0; C < lt.Colonne.Count; C++)
             {
                 CH_colonne ct = (CH_colonne)lt.Colonne[C];
-                int tt=DataCol[C];
 
                 ct.objetHTM.Add(new CH_label(mds.Tables[0].Columns[C].ColumnName));
                 
@@ -58,7 +58,7 @@ namespace Garterel
 
             dv.Sort = mds.Tables[0].Columns[id].ColumnName + " ASC";
 
-            for (int j = 0; j < DataCol.Length; j++)
+            for (int j = 0; DataCol != null && j < DataCol.Length; j++)
             {
                 if (DataCol[j] == -1)
                 {
@@ -101,41 +101,41 @@ namespace Garterel
                         switch (DataCol[j])
                         {
                             case 0:
-                                c.objetHTM.Add(new CH_label(dv.Table.Rows[i][j].ToString()));
+                                c.objetHTM.Add(new CH_label(dv[i - 1][j].ToString()));
                                 break;
                             case 1:
                                 CH_IMG img = new CH_IMG();
-                                img.src = "/images/" + dv.Table.Rows[i][j].ToString() + ".jpg";
+                                img.src = "/images/" + dv[i - 1][j].ToString() + ".jpg";
                                 img.id = "img" + j.ToString();
                                 c.objetHTM.Add(img);
                                 break;
                             case 2:
-                                CH_link ltab = new CH_link(new CH_label(dv.Table.Rows[i][j].ToString()));
-                                ltab.href = dv.Table.Rows[i][j].ToString();
+                                CH_link ltab = new CH_link(new CH_label(dv[i - 1][j].ToString()));
+                                ltab.href = dv[i - 1][j].ToString();
                                 c.objetHTM.Add(ltab);
                                 break;
                             case 3:
                                 CH_checkbox ck = new CH_checkbox();
                                 ck.name = "cases";
-                                ck.mvalue = dv.Table.Rows[i][j].ToString();
+                                ck.mvalue = dv[i - 1][j].ToString();
                                 c.objetHTM.Add(ck);
                                 break;
                             case 4:
                                 CH_link mailto = new CH_link();
-                                mailto.href = "mailto:" + dv.Table.Rows[i][j].ToString();
-                                mailto.objetHTM = new CH_label(dv.Table.Rows[i][j].ToString());
+                                mailto.href = "mailto:" + dv[i - 1][j].ToString();
+                                mailto.objetHTM = new CH_label(dv[i - 1][j].ToString());
                                 c.objetHTM.Add(mailto);
                                 break;
                             case 5:
                                 CH_button btn = new CH_button();
-                                btn.mvalue = dv.Table.Rows[i][j].ToString();
+                                btn.mvalue = dv[i - 1][j].ToString();
                                 c.objetHTM.Add(btn);
                                 break;
                         }
                     }
                     else
                     {
-                        c.objetHTM.Add(new CH_label(dv.Table.Rows[i][j].ToString()));
+                        c.objetHTM.Add(new CH_label(dv[i - 1][j].ToString()));
                     }
 
                 }

@@ -50,14 +50,11 @@ namespace Garterel
 		public string HTM_bgcolor
 		{get{if(this.bgcolor==""){return "";}else
 				 {return "bgcolor"+debut+this.bgcolor+fin;}}}
-		/// <summary>
-		/// The attribute name written here is "csclass", taken from the field name as it stands.
-		/// </summary>
 		public string HTM_class
-		{get{if(this.csclass==""){return "";}else{return "csclass"+debut+this.csclass+fin;}}}
+		{get{if(this.csclass==""){return "";}else{return "class"+debut+this.csclass+fin;}}}
 		public virtual string To_HTM()
 		{if(this.Titre){mstring="<TDH ";}else{mstring="<TD ";}
-		mstring+=this.HTM_id;mstring+=this.HTM_width;
+		mstring+=this.HTM_id;mstring+=this.HTM_width;mstring+=this.HTM_height;
         mstring+=this.HTM_bgcolor;
         mstring+=this.HTM_align;mstring+=this.HTM_valign;mstring+=this.HTM_class;
 		// Mouse-event markup goes inside the opening tag, after the attributes and before the

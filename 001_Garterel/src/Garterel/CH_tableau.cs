@@ -123,11 +123,13 @@ namespace Garterel
 		virtual public string To_HTM()
 		{			
 				
-		// height, align and bgcolor are not written into the tag even when set.
 		mstring="<TABLE ";
 		mstring+=HTM_id ;
 		mstring+=HTM_cellSpacing ;
 		mstring+=HTM_width ;
+		mstring+=HTM_height ;
+		mstring+=HTM_align ;
+		mstring+=HTM_bgcolor ;
 		mstring+=HTM_border ;
 		mstring+=HTM_cellPadding ;
 		mstring+=HTM_class;

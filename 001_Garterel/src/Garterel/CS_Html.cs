@@ -48,6 +48,7 @@ namespace Garterel
       mstring +=HTM_target;
       mstring +=HTM_method;
       mstring +=HTM_onsubmit;
+      mstring +=">";
       return mstring;    
     }  
   }
