@@ -9,20 +9,8 @@ using Xunit;
 
 namespace Garterel.STS.Tests
 {
-    public class CX_XMLTests : IDisposable
+    public class CX_XMLTests : TempFolder
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sts-xml-" + Guid.NewGuid().ToString("N"));
-
-        public CX_XMLTests()
-        {
-            Directory.CreateDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         private string Write(string name, string text)
         {
             string file = Path.Combine(folder, name);

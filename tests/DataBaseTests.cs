@@ -8,25 +8,13 @@ using Xunit;
 
 namespace Garterel.STS.Tests
 {
-    // Each test works on a fresh database file in a temporary folder.
-    public class DataBaseTests : IDisposable
+    // Each test works on fresh database files in a temporary folder.
+    public class DataBaseTests : TempFolder
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sts-db-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-
-        public DataBaseTests()
-        {
-            Directory.CreateDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         private C_DataBase Base()
         {
             C_DataBase db = new C_DataBase();
-            db.path = folder;
+            db.path = folder + Path.DirectorySeparatorChar;
             db.nombase = "base.mdb";
             return db;
         }
@@ -34,7 +22,7 @@ namespace Garterel.STS.Tests
         private CX_Base NodeBase(string nombase)
         {
             CX_Base b = new CX_Base();
-            b.path = folder;
+            b.path = folder + Path.DirectorySeparatorChar;
             b.nombase = nombase;
             return b;
         }
@@ -118,7 +106,7 @@ namespace Garterel.STS.Tests
         {
             C_DataBase db = Base();
             db.Table_Add("compteur", false, new ArrayList { "nom", "ip", "date" }, new ArrayList { "", "", "" });
-            ToolsWeb.Compteur compteur = new ToolsWeb.Compteur(folder + "base.mdb", "compteur");
+            ToolsWeb.Compteur compteur = new ToolsWeb.Compteur(Path.Combine(folder, "base.mdb"), "compteur");
             compteur.AddUser("index.htm", "127.0.0.1", "2026-12-14 10:00");
             compteur.AddUser("index.htm", "127.0.0.2", "2026-12-14 11:00");
             compteur.AddUser("news.htm", "127.0.0.1", "2026-12-14 12:00");
@@ -155,7 +143,7 @@ namespace Garterel.STS.Tests
             garage.Add("name");
             garage.Add("places").Attributs.Add(new CX_attribut("type", "1"));
             CX_Base converted = NodeBase("converted.mdb");
-            converted.Convert_Base(folder + "nodes.mdb", projet, "");
+            converted.Convert_Base(Path.Combine(folder, "nodes.mdb"), projet, "");
             CX_node nomGarage = new CX_node("Garage");
             nomGarage.Add("name").Value = "G1";
             nomGarage.Add("places").Value = "2";

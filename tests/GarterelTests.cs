@@ -14,20 +14,8 @@ namespace Garterel.STS.Tests
         public int[] Portes;
     }
 
-    public class GarterelTests : IDisposable
+    public class GarterelTests : TempFolder
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sts-html-" + Guid.NewGuid().ToString("N"));
-
-        public GarterelTests()
-        {
-            Directory.CreateDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         private static CH_JAVA_SOURIS Souris()
         {
             CH_JAVA_SOURIS souris = new CH_JAVA_SOURIS();

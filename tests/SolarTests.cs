@@ -7,20 +7,8 @@ using Xunit;
 
 namespace Garterel.STS.Tests
 {
-    public class SolarTests : IDisposable
+    public class SolarTests : TempFolder
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sts-solar-" + Guid.NewGuid().ToString("N"));
-
-        public SolarTests()
-        {
-            Directory.CreateDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         // One climate, collector, tank and auxiliary, as a caller sets them.
         private static T System<T>(int method, int mode) where T : Solar_Base, new()
         {
