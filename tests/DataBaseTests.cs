@@ -95,6 +95,12 @@ namespace Garterel.STS.Tests
             Assert.Equal(new[] { "salon", "cuisine" }, Array.ConvertAll(children, r => (string)r["nom"]));
             Assert.Null(db.Table_Relation(db.Table_Load("maison"), "maison", "id", db.Table_Load("piece"), "piece", "maison_id", "9"));
 
+            // An integer key numbers the rows by itself.
+            db.Table_Add("compte", true, new ArrayList { "num", "nom", "solde" }, new ArrayList { 0, "", 0.0 });
+            db.Ligne_Add("compte", new[] { "nom", "solde" }, new[] { "a", "1.5" });
+            db.Ligne_Add("compte", new[] { "nom", "solde" }, new[] { "b", "2" });
+            Assert.Equal(2L, db.Ligne_Search("compte", "nom", "B").Rows[0]["num"]);
+
             // A key with no row is not modified, and an engine error is reported as false.
             Assert.False(db.Ligne_Modify("maison", "nom", "M9", new[] { "nom" }, new[] { "X" }));
             Assert.False(db.ExecuteNonQuery("DELETE FROM [absent];"));
