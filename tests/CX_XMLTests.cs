@@ -287,5 +287,26 @@ namespace Garterel.STS.Tests
             Assert.Contains("name=\"d\"", gc.codehtm);
             Assert.Contains("kg", gc.codehtm);
         }
+
+        [Fact]
+        public void GenereControle_gives_each_field_its_own_attributes_in_five_cells()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<ferme><nom type=\"2\" visible=\"1\" title=\"Nom\" lb=\"a\" lh=\"z\">Clos</nom><hectares type=\"1\" list=\"0\" visible=\"1\" title=\"Surface\" unit=\"ha\" lb=\"0\" lh=\"500\">42</hectares><race type=\"2\" visible=\"1\" title=\"Race\">Salers</race><prix type=\"2\">9</prix></ferme>");
+            GenereControle gc = new GenereControle(folder);
+            foreach (XmlNode field in doc.DocumentElement.ChildNodes)
+                gc.ReadNode(field, field);
+            string[] rows = gc.codehtm.Split(new[] { "</tr>" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(3, Count(gc.codehtm, "<tr>"));
+            string race = rows[2];
+            Assert.Contains("name=\"race\" onchange=", race);
+            Assert.Equal(5, Count(race, "<td>"));
+            Assert.Equal(5, Count(race, "</td>"));
+            Assert.DoesNotContain("500", race);
+            Assert.DoesNotContain("ha</td>", race);
+            Assert.Equal(5, Count(rows[1], "<td>"));
+            Assert.Contains("500", rows[1]);
+            Assert.DoesNotContain("prix", gc.codehtm);
+        }
     }
 }

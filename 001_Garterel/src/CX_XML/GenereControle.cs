@@ -50,9 +50,9 @@ namespace CX_XML
 		{
 			node=mnode;
 			nodemodele=mnodemodele;
-			// Other n_ fields keep their values from the last call, so an attribute missing here
-			// inherits the previous node's value.
-			n_info="";
+			// Each field takes its own attributes only: an absent text is empty, an absent number 0.
+			n_info=n_comment=n_lb=n_lh=n_unit=n_link="";
+			n_type=n_list=n_visible=0;
 			if (node.HasChildNodes)	
 			{	
 				n_t=node.InnerText;				
@@ -163,11 +163,8 @@ namespace CX_XML
 		{
 			codehtm+="<tr>" + '\r' + '\n';
 			codehtm+="<td>"  + n_comment  + " </td>" + '\r' + '\n';
-			codehtm+="<td>" + '\r' + '\n';
-			// A cell opened on the line above is never closed before this one starts.
 			codehtm+="<td><input type=text name=" + gui  + n_name + gui ;
-			// No space comes between the closing quote of name and onchange.
-			codehtm+="onchange="+gui +"Text1_onclick()"+gui + ">"+ '\r' + '\n';
+			codehtm+=" onchange="+gui +"Text1_onclick()"+gui + ">"+ '\r' + '\n';
 			codehtm+="</td>";
 			codehtm+="<td>" + '\r' + '\n';
 			codehtm+=n_lb ;
