@@ -133,6 +133,28 @@ namespace Garterel.STS.Tests
         }
 
         [Fact]
+        public void DataTableau_leaves_out_a_column_of_kind_minus_one()
+        {
+            DataTable t = new DataTable("contact");
+            foreach (string col in new[] { "nom", "code", "mail" })
+                t.Columns.Add(col, typeof(string));
+            t.Rows.Add("Petit", "x1", "p@a.fr");
+            t.Rows.Add("Durand", "x2", "d@a.fr");
+            DataSet ds = new DataSet();
+            ds.Tables.Add(t);
+            CH_DataTableau tableau = new CH_DataTableau(ds);
+            tableau.DataCol = new[] { 0, -1, 4 };
+            tableau.idSort = 0;
+            tableau.CreateTable();
+            string html = tableau.To_HTM();
+            Assert.Contains("<TR class=\"'tabtitre'\" ><TD >nom</TD><TD >mail</TD></TR>", html);
+            Assert.DoesNotContain("x1", html);
+            Assert.True(html.IndexOf(">Durand<") < html.IndexOf(">Petit<"));
+            Assert.Contains("<TD >Durand</TD><TD ><a href=\"mailto:d@a.fr\" target=\"\" > d@a.fr</a> </TD>", html);
+            Assert.Contains("<a href=\"mailto:p@a.fr\" target=\"\" > p@a.fr</a> ", html);
+        }
+
+        [Fact]
         public void DataTableau_without_DataCol_writes_labels_and_Head_defines_the_classes()
         {
             CH_DataTableau tableau = new CH_DataTableau(Personnes());

@@ -58,13 +58,16 @@ namespace Garterel
 
             dv.Sort = mds.Tables[0].Columns[id].ColumnName + " ASC";
 
-            for (int j = 0; DataCol != null && j < DataCol.Length; j++)
+            for (int j = 0, k = 0; DataCol != null && j < DataCol.Length; j++)
             {
                 if (DataCol[j] == -1)
                 {
-                    dv.Table.Columns.Remove(dv.Table.Columns[j]);
+                    dv.Table.Columns.Remove(dv.Table.Columns[k]);
                 }
+                else k++;
             }
+            // The remaining columns keep their kinds, in their order.
+            if (DataCol != null) DataCol = Array.FindAll(DataCol, kind => kind != -1);
               
         }
 
@@ -80,9 +83,9 @@ namespace Garterel
             eventsouris.onclick = "this.className='tabselect'";
 
             //Tableau titre
+            tableau_sort(idSort);
             tableau_dimension();
             tableau_titre();
-            tableau_sort(idSort);
 
 
             //configuration
