@@ -275,29 +275,32 @@ namespace Garterel.STS.Tests
             Assert.Contains("<TABLE>", projet);
         }
 
-        [Fact]
-        public void GenereControle_writes_text_boxes_only_for_visible_text_fields()
+        // The HTML that GenereControle writes for each field of a form element.
+        private string ReadFields(string xml)
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<f><a type=\"1\" list=\"1\" visible=\"1\">x</a><b type=\"3\" visible=\"1\">y</b><c type=\"2\" visible=\"0\">z</c><d type=\"2\" visible=\"1\" title=\"D\" unit=\"kg\">4</d></f>");
+            doc.LoadXml(xml);
             GenereControle gc = new GenereControle(folder);
             foreach (XmlNode field in doc.DocumentElement.ChildNodes)
                 gc.ReadNode(field, field);
-            Assert.Equal(1, Count(gc.codehtm, "<tr>"));
-            Assert.Contains("name=\"d\"", gc.codehtm);
-            Assert.Contains("kg", gc.codehtm);
+            return gc.codehtm;
+        }
+
+        [Fact]
+        public void GenereControle_writes_text_boxes_only_for_visible_text_fields()
+        {
+            string codehtm = ReadFields("<f><a type=\"1\" list=\"1\" visible=\"1\">x</a><b type=\"3\" visible=\"1\">y</b><c type=\"2\" visible=\"0\">z</c><d type=\"2\" visible=\"1\" title=\"D\" unit=\"kg\">4</d></f>");
+            Assert.Equal(1, Count(codehtm, "<tr>"));
+            Assert.Contains("name=\"d\"", codehtm);
+            Assert.Contains("kg", codehtm);
         }
 
         [Fact]
         public void GenereControle_gives_each_field_its_own_attributes_in_five_cells()
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<ferme><nom type=\"2\" visible=\"1\" title=\"Nom\" lb=\"a\" lh=\"z\">Clos</nom><hectares type=\"1\" list=\"0\" visible=\"1\" title=\"Surface\" unit=\"ha\" lb=\"0\" lh=\"500\">42</hectares><race type=\"2\" visible=\"1\" title=\"Race\">Salers</race><prix type=\"2\">9</prix></ferme>");
-            GenereControle gc = new GenereControle(folder);
-            foreach (XmlNode field in doc.DocumentElement.ChildNodes)
-                gc.ReadNode(field, field);
-            string[] rows = gc.codehtm.Split(new[] { "</tr>" }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(3, Count(gc.codehtm, "<tr>"));
+            string codehtm = ReadFields("<ferme><nom type=\"2\" visible=\"1\" title=\"Nom\" lb=\"a\" lh=\"z\">Clos</nom><hectares type=\"1\" list=\"0\" visible=\"1\" title=\"Surface\" unit=\"ha\" lb=\"0\" lh=\"500\">42</hectares><race type=\"2\" visible=\"1\" title=\"Race\">Salers</race><prix type=\"2\">9</prix></ferme>");
+            string[] rows = codehtm.Split(new[] { "</tr>" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(3, Count(codehtm, "<tr>"));
             string race = rows[2];
             Assert.Contains("name=\"race\" onchange=", race);
             Assert.Equal(5, Count(race, "<td>"));
@@ -306,7 +309,7 @@ namespace Garterel.STS.Tests
             Assert.DoesNotContain("ha</td>", race);
             Assert.Equal(5, Count(rows[1], "<td>"));
             Assert.Contains("500", rows[1]);
-            Assert.DoesNotContain("prix", gc.codehtm);
+            Assert.DoesNotContain("prix", codehtm);
         }
     }
 }
