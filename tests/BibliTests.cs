@@ -31,6 +31,7 @@ namespace Garterel.STS.Tests
             Assert.False(CS_Convert.isReel("1e3"));
             Assert.Equal(0.0, CS_Convert.stringtodouble("douze"));
             Assert.Equal(5.0, CS_Convert.stringtodouble("5."));
+            Assert.Equal(0.0, CS_Convert.stringtodouble("."));
             Assert.False(CS_Convert.isHeure("12:30"));
             Assert.False(CS_Convert.isHeure("12::30"));
             Assert.False(CS_Convert.isHeure("1a:00:00"));
@@ -111,6 +112,18 @@ namespace Garterel.STS.Tests
             Assert.Equal(new[] { 1.5, -2, 30 }, Matrix.StringtoTDouble(text));
             Assert.Equal(new[] { 4.0, 5.0 }, Matrix.TstringtoTdouble(new[] { "4", "5" }));
             Assert.Equal("", Matrix.TDoubletoString(new double[0]));
+
+            // The text is the same under a decimal comma, and reads back the same.
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+                Assert.Equal(new[] { 1.5, -2, 30 }, Matrix.StringtoTDouble(Matrix.TDoubletoString(new[] { 1.5, -2, 30 })));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
         }
 
         // Job 5: a sample described.
@@ -136,11 +149,9 @@ namespace Garterel.STS.Tests
         {
             Statistique s = new Statistique(new[] { 40.0, 50, 60 });
             double[] buckets = s.m_Resultat(10);
-            Assert.Equal(11, buckets.Length);
+            Assert.Equal(10, buckets.Length);
             Assert.Equal(Math.Round((s.m_Loi_Normale(50) + s.m_Loi_Normale(51)) * 5, 1), buckets[5]);
             Assert.True(buckets[5] > buckets[2]);
-            // The loop stops below 100, so the last bucket stays empty.
-            Assert.Equal(0.0, buckets[10]);
 
             double[] poids = { 1, 3, 4 };
             Assert.Same(poids, Statistique.m_Pondere(poids));

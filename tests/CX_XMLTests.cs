@@ -67,6 +67,14 @@ namespace Garterel.STS.Tests
             Assert.Equal("two", r.Fieldnode("d").FieldAttribut("y"));
             Assert.Equal("kg", r.Fieldnode("f").FieldAttribut("u"));
             Assert.Equal("9", r.XPath("r/g/h")[0].Value);
+
+            // Comments are left out; an attribute keeps its slashes, may be single-quoted or
+            // spaced around '='; an unclosed "<?" ends the text.
+            doc.ReadXml(Write("other.xml", "<r><!-- <x>no</x> --><a href=\"/doc/a.htm\" t = 'b c'/><b>1</b></r>"));
+            Assert.Equal(new[] { "a", "b" }, CX_Tools.ToString_Name(doc.node));
+            Assert.Equal("/doc/a.htm", doc.node.Fieldnode("a").FieldAttribut("href"));
+            Assert.Equal("b c", doc.node.Fieldnode("a").FieldAttribut("t"));
+            Assert.True(System.Threading.Tasks.Task.Run(() => doc.ReadXml(Write("open.xml", "x<?<r><a>1</a></r>"))).Wait(5000));
         }
 
         // Job 8: nodes and attributes found, read and edited; trees copied; leaves listed.
@@ -130,6 +138,9 @@ namespace Garterel.STS.Tests
             doc.node = Maison();
             doc.node.Value = "";
             doc.node.Add("vide").Value = "";
+            // Quotes, '&' and '<' in values are written escaped and read back as they were.
+            doc.node.Add("note").Value = "R&D <1>";
+            doc.node.Fieldnode("note").Attributs.Add(new CX_attribut("titre", "\"Le\" & <Co>"));
             string file = Path.Combine(folder, "maison.xml");
             doc.save(file);
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\" ?>", File.ReadAllText(file));
@@ -234,6 +245,15 @@ namespace Garterel.STS.Tests
             Assert.Equal(new[] { "copy_piece", "copy_piece" }, new[] { pasted.Nodes[0].Text, pasted.Nodes[1].Text });
             Assert.Equal("cave", ((CX_node)pasted.Tag).Nodes[1].Value);
             Assert.Equal(2, maison.Fieldnode("pieces").Nodes.Count);
+
+            // A pasted child renamed or deleted changes the pasted copy.
+            view.SelectedNode = pasted.Nodes[0];
+            view.SelectedNode.Text = "chambre";
+            Assert.True(CX_Tree.Rename_Node_TreeNode(view));
+            Assert.Equal("chambre", ((CX_node)pasted.Tag).Nodes[0].Name);
+            view.SelectedNode = pasted.Nodes[1];
+            Assert.True(CX_Tree.Delete_Node_TreeNode(view));
+            Assert.Equal(1, ((CX_node)pasted.Tag).Nodes.Count);
 
             // Nothing selected: the commands report failure.
             TreeView empty = new TreeView();

@@ -48,6 +48,8 @@ namespace Garterel.STS.Tests
             Assert.NotNull(db.Table_Add("person", true, new ArrayList { "code", "nom", "ville" }, new ArrayList { "", "", "" }));
             Assert.True(db.Ligne_Add("person", new[] { "code", "nom", "ville" }, new[] { "p1", "Zoe", "Lyon" }));
             Assert.True(db.Ligne_Add("person", new[] { "code", "nom", "ville" }, new[] { "p2", "Al", "Nice" }));
+            // A row the table refuses, here a second key p1, is reported as not added.
+            Assert.False(db.Ligne_Add("person", new[] { "code", "nom", "ville" }, new[] { "p1", "Bis", "Caen" }));
             Assert.True(db.ExecuteNonQuery(Garterel.C_SQL.makeSqlAdd("person", new[] { "code", "nom", "ville" }, new[] { "p3", "O'Hara", "Paris" })));
 
             Assert.Equal(new ArrayList { "person" }, db.Base_Lecture_Tables());
@@ -62,13 +64,20 @@ namespace Garterel.STS.Tests
             Assert.Equal("Albert", db.Valeur_Search("person", "code", "p2", "nom"));
 
             Assert.NotNull(db.Champs_Add("person", "pays", ""));
+            // A new field holds nothing yet, and still takes a text.
+            Assert.False(db.Valeur_Modify("person", "code", "p1", "pays", "Peru"));
+            Assert.Equal("Peru", db.Valeur_Search("person", "code", "p1", "pays"));
             Assert.Equal("France", db.Champs_Fill("person", "pays", "France").Tables["person"].Rows[2]["pays"]);
             db.Champs_Delete("person", "pays");
-            Assert.Equal(3, db.Table_Read_Champs("person").Count);
+            db.Champs_Modify_Name("person", "ville", "city");
+            Assert.Equal(new ArrayList { "code", "nom", "city" }, db.Table_Read_Champs("person"));
 
             Assert.True(db.ExecuteNonQuery(Garterel.C_SQL.makeSqldelete("person", "nom", "Albert")));
             Assert.Equal(2, db.Table_Load("person").Tables["person"].Rows.Count);
-            db.Table_Delete("person");
+            db.Table_Modify_Name("person", "gens");
+            Assert.Equal(new ArrayList { "gens" }, db.Base_Lecture_Tables());
+            Assert.Equal(2, db.Table_Load("gens").Tables["gens"].Rows.Count);
+            db.Table_Delete("gens");
             Assert.Empty(db.Base_Lecture_Tables());
         }
 
@@ -80,10 +89,10 @@ namespace Garterel.STS.Tests
             Assert.True(db.ExecuteNonQuery("CREATE TABLE [piece] ([id] INTEGER PRIMARY KEY, [maison_id] INTEGER, [nom] CHAR(50), FOREIGN KEY ([maison_id]) REFERENCES [maison]([id]) ON DELETE CASCADE);"));
             DataTable relation = db.Base_DetecteRelation();
             Assert.Equal(1, relation.Rows.Count);
-            Assert.Equal("piece", relation.Rows[0]["Parent"]);
-            Assert.Equal("maison_id", relation.Rows[0]["ChampsParent"]);
-            Assert.Equal("maison", relation.Rows[0]["Enfant"]);
-            Assert.Equal("id", relation.Rows[0]["ChampsEnfant"]);
+            Assert.Equal("maison", relation.Rows[0]["Parent"]);
+            Assert.Equal("id", relation.Rows[0]["ChampsParent"]);
+            Assert.Equal("piece", relation.Rows[0]["Enfant"]);
+            Assert.Equal("maison_id", relation.Rows[0]["ChampsEnfant"]);
             Assert.Equal("CASCADE", relation.Rows[0]["DeleteAction"]);
 
             db.ExecuteNonQuery("INSERT INTO [maison] VALUES (1, 'M1');");
@@ -100,6 +109,8 @@ namespace Garterel.STS.Tests
             db.Ligne_Add("compte", new[] { "nom", "solde" }, new[] { "a", "1.5" });
             db.Ligne_Add("compte", new[] { "nom", "solde" }, new[] { "b", "2" });
             Assert.Equal(2L, db.Ligne_Search("compte", "nom", "B").Rows[0]["num"]);
+            // A number is found as its text.
+            Assert.Equal("2", db.Valeur_Search("compte", "nom", "b", "num"));
 
             // A key with no row is not modified, and an engine error is reported as false.
             Assert.False(db.Ligne_Modify("maison", "nom", "M9", new[] { "nom" }, new[] { "X" }));
@@ -156,6 +167,27 @@ namespace Garterel.STS.Tests
             converted.Cmd_Add_node_in_base(new ArrayList(), nomGarage);
             Assert.Equal(new[] { "Chalet1" }, converted.Fill_List_choice(Chalet("", "")));
             Assert.Equal(new[] { "G1" }, converted.Fill_List_choice(nomGarage));
+
+            // A conversion file names the table Chalet Maison; the model's new leaf becomes a field.
+            CX_node maison = Chalet("", "");
+            maison.Name = "Maison";
+            maison.Add("etage");
+            CX_node modele = new CX_node("Projet");
+            modele.Nodes.Add(maison);
+            string conversion = Path.Combine(folder, "conversion.xml");
+            File.WriteAllText(conversion, "<conversion><Maison>Chalet</Maison></conversion>");
+            CX_Base renamed = NodeBase("renamed.mdb");
+            renamed.Convert_Base(Path.Combine(folder, "converted.mdb"), modele, conversion);
+            Assert.Equal(new[] { "Chalet1" }, renamed.Fill_List_choice(maison));
+            C_DataBase db = new C_DataBase();
+            db.path = folder + Path.DirectorySeparatorChar;
+            db.nombase = "renamed.mdb";
+            Assert.Contains("etage", db.Table_Read_Champs("Maison").ToArray());
+
+            // A base that cannot be made is reported.
+            CX_Base absent = NodeBase("absent.mdb");
+            absent.path = Path.Combine(folder, "absent") + Path.DirectorySeparatorChar;
+            Assert.False(absent.Cmd_Create_base(Chalet("", "")));
         }
 
         [Fact]

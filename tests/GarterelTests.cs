@@ -67,7 +67,7 @@ namespace Garterel.STS.Tests
                 + "<TR id=\"l1\" onmouseover=\"over()\" onclick=\"go()\" >"
                 + "<TD width=\"40\" height=\"20\" class=\"cell\" >Nom<IMG alt=\"photo\" src=\"a.jpg\" >A</IMG> </TD>"
                 + "<TD ><INPUT value=\"3\" name=\"cases\" type=\"checkbox\" ></TD>"
-                + "<TDH ><INPUT id=\"b1\" value=\"OK\" name=\"ok\" type=\"button\" ><a href=\"suite.htm\" target=\"_top\" > suite</a> </TDH>"
+                + "<TH ><INPUT id=\"b1\" value=\"OK\" name=\"ok\" type=\"button\" ><a href=\"suite.htm\" target=\"_top\" > suite</a> </TH>"
                 + "</TR><TR ><TD ></TD><TD ></TD><TD ></TD></TR></TABLE>", table.To_HTM());
 
             CH_form form = new CH_form();

@@ -101,6 +101,15 @@ namespace Garterel.STS.Tests
             Assert.Equal(0, s.o_QH_sol_m[6]);
             Assert.True(s.o_Wbu_aux_m.Any(w => w > 0 && w < 100));
             Assert.Equal(2000 * (25 + 2 * 4) / 1000.0, s.Solar_auxiliary.o_Wsol_aux_an, 6);
+
+            // A month with neither heating nor hot water need gives no area to heating.
+            Solar_only none = System<Solar_only>(1, 2);
+            none.Solar_Tanks[0].Mode = 2;
+            none.water_day_use = 0;
+            none.i_QH_sol_use_m = new double[] { 900, 800, 600, 400, 200, 0, 0, 0, 150, 400, 700, 900 };
+            none.Method_B();
+            Assert.Equal(0, none.Solar_Collector.A_PHW[0, 6]);
+            Assert.Equal(4, none.Solar_Collector.A_PHW[1, 6]);
         }
 
         private static CX_node SavedAndRead(CX_node node, string file)
@@ -122,7 +131,8 @@ namespace Garterel.STS.Tests
             a.Pipe = 1;
             a.Solar_Tanks[0].Position = 1;
             Solar_Preheat aLoaded = new Solar_Preheat();
-            aLoaded.A_FromXML(SavedAndRead(a.A_ToXml(), Path.Combine(folder, "a.xml")));
+            CX_node savedA = SavedAndRead(a.A_ToXml(), Path.Combine(folder, "a.xml"));
+            aLoaded.A_FromXML(savedA);
             Assert.Equal("SOLAR_PREHEAT", aLoaded.Node.Name);
             a.Method_A();
             aLoaded.Method_A();
@@ -137,7 +147,8 @@ namespace Garterel.STS.Tests
             b.Solar_Tanks[0].i_Ust = 5;
             b.Solar_Tanks[0].Mode_faux = 2;
             Solar_plus bLoaded = new Solar_plus();
-            bLoaded.B_FromXML(SavedAndRead(b.B_ToXml(), Path.Combine(folder, "b.xml")));
+            CX_node savedB = SavedAndRead(b.B_ToXml(), Path.Combine(folder, "b.xml"));
+            bLoaded.B_FromXML(savedB);
             Assert.True(bLoaded.Solar_Tanks[0].Userdata_Ust);
             b.Method_B();
             bLoaded.Method_B();
@@ -145,6 +156,18 @@ namespace Garterel.STS.Tests
             Assert.Equal(b.o_QH_sol_m, bLoaded.o_QH_sol_m);
             Assert.Equal(b.o_Qsol_ls, bLoaded.o_Qsol_ls, 9);
             Assert.Equal(5, bLoaded.Solar_Tanks[0].i_Ust);
+
+            // Loaded into a system that has a tank already, the saved tank comes after it.
+            Solar_Preheat aMore = new Solar_Preheat();
+            aMore.Add_tank("Cave");
+            aMore.A_FromXML(savedA);
+            Assert.Equal(0, aMore.Solar_Tanks[0].Position);
+            Assert.Equal(1, aMore.Solar_Tanks[1].Position);
+            Solar_plus bMore = new Solar_plus();
+            bMore.Add_tank("Cave");
+            bMore.B_FromXML(savedB);
+            Assert.Equal("Cave", bMore.Solar_Tanks[0].Name);
+            Assert.Equal(5, bMore.Solar_Tanks[1].i_Ust);
         }
 
         // Job 25: tanks added by kind, found by name and index, removed.
@@ -189,9 +212,10 @@ namespace Garterel.STS.Tests
             climat.Season_Optional = false;
             Assert.False(climat.Detect_Heat_Season());
             climat.Season_Optional = true;
+            // A season within the year runs from its start to its end month.
             climat.i_Heating_season = new[] { 3, 5 };
-            climat.Month = 7;
-            Assert.True(climat.Detect_Heat_Season());
+            season = Enumerable.Range(0, 12).Select(m => { climat.Month = m; return climat.Detect_Heat_Season(); }).ToArray();
+            Assert.Equal(new[] { false, false, false, true, true, true, false, false, false, false, false, false }, season);
             Assert.Equal(8760, climat.Tan);
         }
 

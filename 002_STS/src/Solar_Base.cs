@@ -489,11 +489,10 @@ namespace STS
             
             for (int i = 0; i < 12; i++)
             {
-                // When both heating and hot water needs of a month are zero, the division is 0/0
-                // and PH and PW become NaN. These NaNs then reach the collector and tank area and
-                // volume ratios.
-                _PH[i] = _QH_sol_use_m[i] / (_QH_sol_use_m[i] + _QW_sol_use_m[i]);
-                _PW[i] = _QW_sol_use_m[i] / (_QH_sol_use_m[i] + _QW_sol_use_m[i]);
+                // A month with neither heating nor hot water need gives both shares 0.
+                double need = _QH_sol_use_m[i] + _QW_sol_use_m[i];
+                _PH[i] = need == 0 ? 0 : _QH_sol_use_m[i] / need;
+                _PW[i] = need == 0 ? 0 : _QW_sol_use_m[i] / need;
             }
 
             // The collector area is split in the heating proportion PH here, and Method_B calls
@@ -685,7 +684,7 @@ namespace STS
             for (int i = 0; i < n.Count; i++)
             {
                 _Tanks.Add(new Solar_Tank());
-                _Tanks[i].B_FromXML(n[i]);
+                _Tanks[_Tanks.Count - 1].B_FromXML(n[i]);
             }
         }
 
@@ -738,7 +737,7 @@ namespace STS
             for (int i = 0; i < n.Count; i++)
             {
                 _Tanks.Add(new Solar_Tank());
-                _Tanks[i].A_FromXML(n[i]);
+                _Tanks[_Tanks.Count - 1].A_FromXML(n[i]);
             }
         }
         #endregion

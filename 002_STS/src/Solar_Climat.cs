@@ -198,9 +198,10 @@ namespace STS
 			if (!Season_Optional)
 				return false;
 			// Heating_season[0] is the start month and [1] the end month. The season wraps the
-			// year end: with start 9 and end 4, months 5..8 are out of season and every other
-			// month is in it. If start is not greater than end, no month fails this test, so every
-			// month counts as heating season.
+			// year end when start is greater than end: with start 9 and end 4, months 5..8 are out
+			// of season and every other month is in it. Otherwise it runs from start to end.
+			if (_Heating_season[0]<=_Heating_season[1])
+				return _Heating_season[0]<=_Month && _Month<=_Heating_season[1];
 			if (_Heating_season[1]<_Month && _Month<_Heating_season[0])
 				return false;
 			return true;

@@ -36,7 +36,7 @@ namespace Bibli
 				case '9': break;
 				case '-': 
 					if(t.Text.IndexOf("-",0)>-1)
-						{t.Text.Replace("-","");e.Handled = true ;}
+						{t.Text=t.Text.Replace("-","");e.Handled = true ;}
 					// Moves the caret to the start so the minus sign lands in front of the number.
 					if(t.SelectionStart>0)
 						{t.SelectionStart=0;}

@@ -102,8 +102,8 @@ namespace Bibli
 					else
 						return  Convert.ToDouble(valeurs[1])/Math.Pow(10,Convert.ToDouble(valeurs[1].Length));
 				}
-				// An empty decimal part, as in "5.", keeps only the whole part.
-				return Convert.ToDouble(valeurs[0]);
+				// An empty decimal part, as in "5.", keeps only the whole part; a lone point gives 0.
+				return valeurs[0]=="" ? 0 : Convert.ToDouble(valeurs[0]);
 			}
 			return Convert.ToDouble(mvalue);
         }

@@ -14,7 +14,7 @@ namespace Bibli
 
             for (int i = 0; i < valeur.Length; i++)
             {
-              C[i]=Convert.ToDouble(valeur[i]);
+              C[i]=Convert.ToDouble(valeur[i],System.Globalization.CultureInfo.InvariantCulture);
             }
             return C;
         }

@@ -35,13 +35,13 @@ namespace Bibli
 		/// <summary>
 		/// Returns expected counts for buckets starting at 0, Intervalle, 2*Intervalle and so on up
 		/// to 99, using the average density at i and i+1 times the width; for example Intervalle=10
-		/// gives 11 buckets.
+		/// gives 10 buckets and Intervalle=7 gives 15.
 		/// </summary>
 		public double[] m_Resultat(int Intervalle)
 		{
-			// Intervalle must be positive, and zero throws here; for widths that do not divide
-			// 100, such as 7, the array has one more slot than the loop fills.
-			int NbResultat=(100/Intervalle+1);
+			// Intervalle must be positive, and zero throws here; there is one slot for each start
+			// the loop reaches below 100.
+			int NbResultat=(99/Intervalle+1);
 			double[] retour=new double[NbResultat];
 			int j=0;
 			for(int i=0;i<=99;i=i+Intervalle)

@@ -54,8 +54,8 @@ namespace CX_XML
 			maconn.Close();
 		}
 		/// <summary>
-		/// Writes one row built from the leaf names and values of node; returns false on any
-		/// exception, and the helper connection is closed in every case.
+		/// Writes one row built from the leaf names and values of node; returns false when the row
+		/// is not written, and the helper connection is closed in every case.
 		/// </summary>
 		public bool NodetoBase(string TableNode,CX_node node)
 		{
@@ -66,8 +66,7 @@ namespace CX_XML
 			{
 				string[] nom=CX_Tools.ToString_Name(node);
 				string[] valeur=CX_Tools.ToString_Value(node);
-				mbase.Ligne_Add(TableNode,nom,valeur);
-				return true;
+				return mbase.Ligne_Add(TableNode,nom,valeur);
 			}
 			catch(Exception e)
 			{
@@ -90,7 +89,7 @@ namespace CX_XML
 				DataSet dt=mbase.Table_Search(TableNode,requete);
 				// Only the first matching row is copied; each column becomes one child node whose
 				// value is the text form of the cell.
-				if (dt.Tables[0].Rows.Count>0)
+				if (dt.Tables[0].Rows.Count==1)
 				{
 					for(int j=0;j<dt.Tables[0].Columns.Count;j++)
 					{
@@ -127,7 +126,7 @@ namespace CX_XML
 			try
 			{
 				DataSet dt=mbase.Table_Search(TableNode,requete);
-				if (dt.Tables[0].Rows.Count>0)
+				if (dt.Tables[0].Rows.Count==1)
 				{
 					for(int j=0;j<mnode.Nodes.Count;j++)
 					{
@@ -465,8 +464,8 @@ namespace CX_XML
 						// entries are still processed.
 						if(Rename_champs(tbl_old_new_champs[0].ToString(), tbl_old_new_champs[1].ToString(),mnode)==false)
 							flag=false;
-						if(tbl_old_new_champs.Length>2)
-							modifie_valeur_champs(tbl_old_new_champs, mnode);
+						if(tbl_old_new_champs.Length>2 && modifie_valeur_champs(tbl_old_new_champs, mnode)==false)
+							flag=false;
 						// The field list is read again so that later entries see the name just
 						// changed.
 						tbl_champs=Fill_List_champs(mnode.Name);
@@ -474,6 +473,10 @@ namespace CX_XML
 					// pas d'else car si ont fait un update sur le meme document les champs non concern observe seront quand meme synchronise
 				}
 			}
+			// A leaf of the model that the table lacks becomes a new field.
+			for(int i=0;i<List_champs.Count;i++)
+				if(search_collection(tbl_champs, List_champs[i].ToString())==false && Add_champs(mnode.Name, List_champs[i].ToString())==false)
+					flag=false;
 			return flag;
 		}
 		//*** CALL LES METHODES PC ACCESS
@@ -492,7 +495,9 @@ namespace CX_XML
 			}
 			// detect s'il faut cr嶥r une nouvelle table
 			tbl_tables=Fill_List_tables();
-			// Fill_List_tables returns null when it fails, and reading Length then throws.
+			// Fill_List_tables returns null when it fails: the table is not updated.
+			if(tbl_tables==null)
+				return false;
 			if(tbl_tables.Length>0)
 			{
 				// Names are compared without regard to case, so a table that differs only in case
@@ -552,8 +557,8 @@ namespace CX_XML
 		{
 			try
 			{
-				liste_choix.Clear();
 				string[] liste=Fill_List_choice(mnode);
+				liste_choix.Clear();
 				for (int i=0;i<liste.Length;i++)
 				{
 					liste_choix.Add(liste[i]);
@@ -567,7 +572,7 @@ namespace CX_XML
 			try
 			{
 				Convert_Base(this.path+this.nombase,node,"");
-				return true;
+				return flag_base;
 			}
 			catch
 			{
@@ -695,6 +700,7 @@ namespace CX_XML
 			}
 			catch
 			{
+				flag_base=false;
 				Console.WriteLine("une erreur est survenue lors de la conversion de la base");
 			}
 		}
@@ -732,11 +738,11 @@ namespace CX_XML
 			string current_table="";
 			for(int i=0;i<conversion.node.Nodes.Count;i++)
 			{
-				// Matching compares the node name trimmed and upper-cased with the conversion
-				// value as written, so conversion values must already be in upper case to match.
-				if(ndm2.Name.Trim().ToUpper()==conversion.node.Nodes[i].Value)
+				// An entry named after the node, without regard to case, gives the table's old
+				// name as its value.
+				if(ndm2.Name.Trim().ToUpper()==conversion.node.Nodes[i].Name.Trim().ToUpper())
 				{
-					current_table=ndm2.Name;
+					current_table=conversion.node.Nodes[i].Value;
 				}
 			}
 			// One failure marks the conversion as failed, but the descent still goes on through

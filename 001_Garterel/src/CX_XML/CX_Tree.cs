@@ -102,14 +102,16 @@ namespace CX_XML
                 try
                 {
                     TreeNode  TreeN = ((TreeView)T).SelectedNode;
-                    ((CX_node)TreeN.Tag).Name = "_DELETE_";
                     if (TreeN.Parent != null)
                     {
+                        ((CX_node)TreeN.Tag).Name = "_DELETE_";
                         CX_node node = (CX_node)TreeN.Parent.Tag;
                         node.Remove("_DELETE_");
                         TreeN.Remove();
+                        return true;
                     }
-                    return true;
+                    // The root has no parent to remove it from: nothing is deleted.
+                    return false;
                 }
             catch
                 {
@@ -158,15 +160,16 @@ namespace CX_XML
                     TreeNode TreeN = ((TreeView)T).SelectedNode.Nodes.Add("copy_" + tnode.Text);
                     TreeN.ImageIndex = tnode.ImageIndex;
                     CX_node TreeXml = (CX_node)tnode.Tag;
-                    // Copies the node, then pastes each child recursively under the new tree node.
-                    // The selection is moved temporarily for each recursive call and restored
-                    // afterwards.
-                    CX_node N = CX_Tools.CopyChild(TreeXml);
+                    // Copies the node, then pastes each child recursively under the new tree node,
+                    // whose copy then holds the pasted child's own node. The selection is moved
+                    // temporarily for each recursive call and restored afterwards.
+                    CX_node N = CX_Tools.Copy(TreeXml);
                     TreeN.Tag = N;
                     for (cpt = 0; cpt < tnode.Nodes.Count; cpt++)
                     {
                         ((TreeView)T).SelectedNode = TreeN;
                         CX_Tree.Paste_All_Node_TreeNode(T, tnode.Nodes[cpt]);
+                        N.Nodes.Add((CX_node)TreeN.Nodes[cpt].Tag);
                     }
                     ((TreeView)T).SelectedNode = TreeN1;
                     return true;

@@ -135,8 +135,8 @@ namespace CX_XML
 		public string ToXml()
         {
 			// For Name "id" and Value "3" this gives ` id="3"`, with a leading space so it can
-			// follow an element name directly.
-			return " " + this.Name + "=" + '"' + this.Value +'"'; 
+			// follow an element name directly; quotes, '&', '<' and '>' in the value are escaped.
+			return " " + this.Name + "=" + '"' + System.Security.SecurityElement.Escape(this.Value) +'"'; 
 		}
 		#endregion
 	}

@@ -40,13 +40,18 @@ namespace CX_XML
       private void RemoveComment()
       {
           int g=0; int d=0;
-		// Removes every "<?" ... "?>" span, which also drops the XML declaration. An unmatched
-		// "<?" gives an end index of -1, and the loop keeps slicing from index 1 without ending.
+		// Removes every "<!--" ... "-->" comment, then every "<?" ... "?>" span, which also drops
+		// the XML declaration. An unclosed one runs to the end of the text.
+		while ((g=this.buffer.IndexOf("<!--"))>-1)
+			{
+			d=this.buffer.IndexOf("-->",g);
+			this.buffer = this.buffer.Substring(0,g)+ (d>-1 ? this.buffer.Substring(d+3) : "");
+			}
 		while (this.Balise_ouverture_Comment(ref buffer)>-1)
 			{
 			g=this.Balise_ouverture_Comment(ref buffer);
-			d=this.Balise_fermeture_comment(ref buffer);
-			this.buffer = this.buffer.Substring(0,g)+ this.buffer.Substring(d+2);
+			d=this.buffer.IndexOf("?>",g);
+			this.buffer = this.buffer.Substring(0,g)+ (d>-1 ? this.buffer.Substring(d+2) : "");
             
                }
 
@@ -134,7 +139,7 @@ namespace CX_XML
 			  
 				s=Ligne.Substring(0,fin);
 				}
-			return s.Trim();
+			return System.Net.WebUtility.HtmlDecode(s.Trim());
 		}
 		private int Balise_ouverture_Comment(ref string Ligne)
 		{return Ligne.IndexOf("<?");}
@@ -220,7 +225,7 @@ namespace CX_XML
                         else
                             {DebFin=3;}
                          temp=temp.Substring(b);
-                         temp=temp.Replace("/"," ");
+                         temp=temp.TrimEnd('/');
                          Attr=this.Attribut(temp);
                         }
                     else
@@ -244,13 +249,15 @@ namespace CX_XML
             CX_attribut attrNoeud;
             // Each =" becomes '§', so a="1" b="2" splits on quotes into a§1 and b§2, and each
             // piece is split on '§' into name and value. A value containing '§' or a quote would
-            // throw the split off.
+            // throw the split off. Spaces around '=' and single quotes are read as in a="1".
+            noeud=System.Text.RegularExpressions.Regex.Replace(noeud,"\\s*=\\s*'([^']*)'","=\"$1\"");
+            noeud=System.Text.RegularExpressions.Regex.Replace(noeud,"\\s*=\\s*\"","=\"");
             noeud=noeud.Replace("="+((char)34), "§");
           for(int t1=0;t1<(noeud.Split((char)34).Length-1);t1++)
                {
                attrNoeud = new CX_attribut();
                attrNoeud.Name = noeud.Split((char)34)[t1].Trim().Split('§')[0];
-               attrNoeud.Value = noeud.Split((char)34)[t1].Trim().Split('§')[1];
+               attrNoeud.Value = System.Net.WebUtility.HtmlDecode(noeud.Split((char)34)[t1].Trim().Split('§')[1]);
                attrConteneur.Add(attrNoeud);
            }    
             return attrConteneur ;

@@ -207,7 +207,7 @@ namespace CX_XML
             // Self-closing only when Value is exactly "" and there are no children.
             if (Value == "" && Nodes.Count == 0)
             {
-                cs = cs + "/>" + '\r' + '\n';
+                cs = cs + (Name.IndexOf("?") > -1 ? " ?>" : "/>") + '\r' + '\n';
             }
             else
             {
@@ -221,7 +221,7 @@ namespace CX_XML
                 }
                 if (Value != "")
                 {
-                    cs = cs + '\t' + '\t' + Value + '\r' + '\n';
+                    cs = cs + '\t' + '\t' + System.Security.SecurityElement.Escape(Value) + '\r' + '\n';
                 }
                 for (cpt = 0; cpt < Nodes.Count; cpt++)
                 {

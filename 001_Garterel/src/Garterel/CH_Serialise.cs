@@ -22,7 +22,8 @@ namespace Garterel
 			XmlSerializer serializer = new XmlSerializer(objettype.GetType());
 			CH_StreamToString streamwt=new CH_StreamToString(filehtml);
 			
-			serializer.Serialize( streamwt,objettype );	
+			try{serializer.Serialize( streamwt,objettype );}
+			finally{streamwt.Close();}
 			
 			string data=streamwt.get_xmldata();
 			streamwt=null;
@@ -41,7 +42,8 @@ namespace Garterel
 			XmlSerializer serializer = new XmlSerializer(objettype.GetType());
 			CH_StreamToString streamwt=new CH_StreamToString(filename);
 			
-			serializer.Serialize( streamwt,objettype );	
+			try{serializer.Serialize( streamwt,objettype );}
+			finally{streamwt.Close();}
 			
 			string data=streamwt.get_xmldata();
 			streamwt=null;
@@ -66,7 +68,7 @@ namespace Garterel
 			serializer.UnknownNode+= new XmlNodeEventHandler(this.serializer_UnknownNode);
 			serializer.UnknownAttribute+= new XmlAttributeEventHandler(this.serializer_UnknownAttribute);
 			
-			using (FileStream fs = new FileStream(filename,FileMode.Open))
+			using (FileStream fs = new FileStream(filename,FileMode.Open,FileAccess.Read))
 			{
 				return serializer.Deserialize(fs);
 			}
@@ -83,7 +85,8 @@ namespace Garterel
 			
 			// Despite the name, the result is a string; the file at filename is still created.
 			CH_StreamToString streamwt=new CH_StreamToString(filename);
-			serializer.Serialize( streamwt,objettype );				
+			try{serializer.Serialize( streamwt,objettype );}
+			finally{streamwt.Close();}
 			
 
 			
@@ -99,9 +102,9 @@ namespace Garterel
 			TextWriter writer = new System.IO.StreamWriter(filename);
 			
 			
-			serializer.Serialize(writer,objettype);
+			try{serializer.Serialize(writer,objettype);}
 			
-			writer.Close();
+			finally{writer.Close();}
 		}
 		
 		public object Read_XML_File(string filename,System.Type objettype)
@@ -110,7 +113,7 @@ namespace Garterel
 			serializer.UnknownNode+= new XmlNodeEventHandler(this.serializer_UnknownNode);
 			serializer.UnknownAttribute+= new XmlAttributeEventHandler(this.serializer_UnknownAttribute);
 			
-			using (FileStream fs = new FileStream(filename, FileMode.Open))
+			using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
 			{
 				return serializer.Deserialize(fs);
 			}

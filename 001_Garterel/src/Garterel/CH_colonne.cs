@@ -53,7 +53,7 @@ namespace Garterel
 		public string HTM_class
 		{get{if(this.csclass==""){return "";}else{return "class"+debut+this.csclass+fin;}}}
 		public virtual string To_HTM()
-		{if(this.Titre){mstring="<TDH ";}else{mstring="<TD ";}
+		{if(this.Titre){mstring="<TH ";}else{mstring="<TD ";}
 		mstring+=this.HTM_id;mstring+=this.HTM_width;mstring+=this.HTM_height;
         mstring+=this.HTM_bgcolor;
         mstring+=this.HTM_align;mstring+=this.HTM_valign;mstring+=this.HTM_class;
@@ -66,7 +66,7 @@ namespace Garterel
 			// closing tags.
 			for(int t=0;t<this.objetHTM.Count;t++)
 		 	 {mstring+=((CH_I_HTM)this.objetHTM[t]).To_HTM();}
-		if(this.Titre){mstring+="</TDH>";}else{mstring+="</TD>";}
+		if(this.Titre){mstring+="</TH>";}else{mstring+="</TD>";}
         return mstring;
 		}
 		

@@ -98,11 +98,13 @@ namespace Space_DataBase
               {
                 mresul.Add(Tables.Rows[i]["TABLE_NAME"]);
               }
+              closeconn();
               return mresul;
          } 
          catch (OleDbException ex) 
          { 
             Console.WriteLine("Description {0}",ex); 
+            closeconn();
             return null;
          } 
     }
@@ -137,10 +139,10 @@ namespace Space_DataBase
           for (int i=0;i<FK_Rela.Rows.Count;i++)
           {
             rela=Relation.NewRow();
-            rela["Parent"]=FK_Rela.Rows[i]["FK_TABLE_NAME"];
-            rela["ChampsParent"]=FK_Rela.Rows[i]["FK_COLUMN_NAME"];
-            rela["Enfant"]=FK_Rela.Rows[i]["PK_TABLE_NAME"];
-            rela["ChampsEnfant"]=FK_Rela.Rows[i]["PK_COLUMN_NAME"];
+            rela["Parent"]=FK_Rela.Rows[i]["PK_TABLE_NAME"];
+            rela["ChampsParent"]=FK_Rela.Rows[i]["PK_COLUMN_NAME"];
+            rela["Enfant"]=FK_Rela.Rows[i]["FK_TABLE_NAME"];
+            rela["ChampsEnfant"]=FK_Rela.Rows[i]["FK_COLUMN_NAME"];
             rela["NameRelation"]=FK_Rela.Rows[i]["FK_NAME"];
             rela["UpdateAction"]=FK_Rela.Rows[i]["UPDATE_RULE"];
             rela["DeleteAction"]=FK_Rela.Rows[i]["DELETE_RULE"];
@@ -175,11 +177,11 @@ namespace Space_DataBase
 
           if (DS1.Tables[mtable].Rows.Count==1)
           {
-            mresult=(string)(DS1.Tables[mtable].Rows[0][mchamps]);
+            mresult=DS1.Tables[mtable].Rows[0][mchamps].ToString();
           }
           else
           {
-            mresult=(string)(DS1.Tables[mtable].Rows[0][mchamps]);
+            mresult=DS1.Tables[mtable].Rows[0][mchamps].ToString();
             Console.WriteLine("Plus d'une réponse {0}",DS1.Tables[mtable].Rows.Count);
           }
           DS1=null;
@@ -190,6 +192,7 @@ namespace Space_DataBase
         catch(Exception ex)
         { 
           Console.WriteLine("Mauvaises données",ex);
+          closeconn();
           return null;
         }         
       }
@@ -208,7 +211,7 @@ namespace Space_DataBase
       macommande.Fill(ds1,mtable);
       try
       {
-        if (mvaleur.GetType()!=ds1.Tables[mtable].Rows[0][mchamps].GetType())
+        if (mvaleur.GetType()!=ds1.Tables[mtable].Columns[mchamps].DataType)
         {
           Console.WriteLine("Mauvais Format");
           return true;
@@ -263,8 +266,7 @@ namespace Space_DataBase
         }
         closeconn();
         ds1.Tables[0].Rows.Add(mligne);
-        this.Table_Update(ds1,mtable);
-        return true;
+        return this.Table_Update(ds1,mtable)!=null;
       }
       catch(Exception ex)
       {
@@ -332,6 +334,7 @@ namespace Space_DataBase
         DataSet  ds2=ds1.GetChanges(DataRowState.Modified);
         if (ds2.HasErrors)
         {
+          closeconn();
           return false;
         }
         macommande.Update(ds2,mtable);
@@ -342,6 +345,7 @@ namespace Space_DataBase
       catch(Exception ex)
       {
         Console.WriteLine("Ecriture ligne ->{0}",ex);
+        closeconn();
         return false;
       }
      
@@ -376,6 +380,7 @@ namespace Space_DataBase
 
         if (ds2.HasErrors)
         {
+          closeconn();
           return null;
         }
         macommande.Update(ds2,mtable);
@@ -387,6 +392,7 @@ namespace Space_DataBase
       catch(Exception ex)
       {
         Console.WriteLine("Ecriture ligne ->{0}",ex);
+        closeconn();
         return null;
       }
      
@@ -612,7 +618,7 @@ namespace Space_DataBase
       try
       {
         opencon();
-        string strCreation="RENAME "+mtable+" TO "+mnewname;
+        string strCreation="ALTER TABLE ["+mtable+"] RENAME TO ["+mnewname+"];";
         macommande= new OleDbDataAdapter(strCreation,maconn);
         macommande.Fill(Ds1,mtable);
         closeconn();
@@ -621,6 +627,7 @@ namespace Space_DataBase
       catch(Exception ex)
       {
         Console.WriteLine("Modife nom table :{0}",ex);
+        closeconn();
         return ;
       }
     } 
@@ -770,7 +777,7 @@ namespace Space_DataBase
       try
       {
         opencon();
-        string strCreation="ALTER TABLE "+mtable+" MODIFY "+mnewname;
+        string strCreation="ALTER TABLE ["+mtable+"] RENAME COLUMN ["+mchamps+"] TO ["+mnewname+"];";
         macommande= new OleDbDataAdapter(strCreation,maconn);
         macommande.Fill(Ds1,mtable);
         Ds1=null;
@@ -779,6 +786,7 @@ namespace Space_DataBase
       catch(Exception ex)
       {
         Console.WriteLine("Modife nom champs :{0}",ex);
+        closeconn();
         Ds1=null;
       }  
     } 
@@ -822,7 +830,7 @@ namespace Space_DataBase
                 mchaine="DOUBLE";
                 break;
           case "System.String" :
-                mchaine="CHAR(50)";
+                mchaine=mtype[i].ToString()=="VAR" ? "VARCHAR" : mtype[i].ToString()=="MEMO" ? "TEXT" : "CHAR(50)";
                 break;
           case "System.Char" :
             if (mtype[i].ToString()!="")  

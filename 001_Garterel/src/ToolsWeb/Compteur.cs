@@ -74,11 +74,10 @@ namespace ToolsWeb
       monactioninsert.Parameters.AddWithValue("@nom",user ?? "");
       monactioninsert.Parameters.AddWithValue("@ip",ip ?? "");
       monactioninsert.Parameters.AddWithValue("@date",datetime ?? "");
-      monactioninsert.ExecuteNonQuery(); 
       
       try
       {
-
+        monactioninsert.ExecuteNonQuery(); 
       }
       finally
       {
