@@ -558,6 +558,9 @@ namespace CX_XML
 			try
 			{
 				string[] liste=Fill_List_choice(mnode);
+				// A failed read leaves the list as it was.
+				if (liste==null)
+					return;
 				liste_choix.Clear();
 				for (int i=0;i<liste.Length;i++)
 				{
