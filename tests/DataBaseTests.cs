@@ -11,11 +11,11 @@ namespace Garterel.STS.Tests
     // Each test works on fresh database files in a temporary folder.
     public class DataBaseTests : TempFolder
     {
-        private C_DataBase Base()
+        private C_DataBase Base(string nombase = "base.mdb")
         {
             C_DataBase db = new C_DataBase();
             db.path = folder + Path.DirectorySeparatorChar;
-            db.nombase = "base.mdb";
+            db.nombase = nombase;
             return db;
         }
 
@@ -179,10 +179,7 @@ namespace Garterel.STS.Tests
             CX_Base renamed = NodeBase("renamed.mdb");
             renamed.Convert_Base(Path.Combine(folder, "converted.mdb"), modele, conversion);
             Assert.Equal(new[] { "Chalet1" }, renamed.Fill_List_choice(maison));
-            C_DataBase db = new C_DataBase();
-            db.path = folder + Path.DirectorySeparatorChar;
-            db.nombase = "renamed.mdb";
-            Assert.Contains("etage", db.Table_Read_Champs("Maison").ToArray());
+            Assert.Contains("etage", Base("renamed.mdb").Table_Read_Champs("Maison").ToArray());
 
             // A base that cannot be made is reported.
             CX_Base absent = NodeBase("absent.mdb");

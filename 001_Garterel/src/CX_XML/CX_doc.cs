@@ -50,7 +50,7 @@ namespace CX_XML
 		while (this.Balise_ouverture_Comment(ref buffer)>-1)
 			{
 			g=this.Balise_ouverture_Comment(ref buffer);
-			d=this.buffer.IndexOf("?>",g);
+			d=this.Balise_fermeture_comment(ref buffer);
 			this.buffer = this.buffer.Substring(0,g)+ (d>-1 ? this.buffer.Substring(d+2) : "");
             
                }
@@ -143,8 +143,9 @@ namespace CX_XML
 		}
 		private int Balise_ouverture_Comment(ref string Ligne)
 		{return Ligne.IndexOf("<?");}
+        // The first "?>" after the first "<?".
         private int Balise_fermeture_comment(ref string Ligne)
-		{return Ligne.IndexOf("?>");}
+		{return Ligne.IndexOf("?>",Balise_ouverture_Comment(ref Ligne));}
 		private int Balise_ouverture(ref string Ligne)
 		{return Ligne.IndexOf("<");}
 		private int Balise_fermeture(ref string Ligne)
