@@ -100,8 +100,8 @@ namespace STS
 		{
 			// Both method branches build the same mode 1 tank. A method value other than A or B
 			// adds no tank.
-			if(method == (int)Method_choose.Method_A) {Solar_Tank n = new Solar_Tank(); n.Mode = 1; n.Name = aname; this.Solar_Tanks.Add(n);}
-			else if(method == (int)Method_choose.Method_B) {Solar_Tank n = new Solar_Tank(); n.Mode = 1; n.Name = aname; this.Solar_Tanks.Add(n);}
+			if(method == (int)Method_choose.Method_A) {Solar_Tank n = new Solar_Tank(); n.Mode = (int)ModeSolar.Water; n.Name = aname; this.Solar_Tanks.Add(n);}
+			else if(method == (int)Method_choose.Method_B) {Solar_Tank n = new Solar_Tank(); n.Mode = (int)ModeSolar.Water; n.Name = aname; this.Solar_Tanks.Add(n);}
 		}
 		public override  CX_XML.CX_node A_ToXml()
 		{
@@ -137,8 +137,8 @@ namespace STS
 
 		public override void Add_tank(string aname)
 		{
-			if(method == (int)Method_choose.Method_A){Solar_Tank n = new Solar_Tank();n.Mode = 1; n.Name = aname; this.Solar_Tanks.Add(n);}
-			else if(method == (int)Method_choose.Method_B){Solar_Tank n = new Solar_Tank(); n.Mode = 1;n.Name = aname; this.Solar_Tanks.Add(n);}
+			if(method == (int)Method_choose.Method_A){Solar_Tank n = new Solar_Tank();n.Mode = (int)ModeSolar.Water; n.Name = aname; this.Solar_Tanks.Add(n);}
+			else if(method == (int)Method_choose.Method_B){Solar_Tank n = new Solar_Tank(); n.Mode = (int)ModeSolar.Water;n.Name = aname; this.Solar_Tanks.Add(n);}
 		}
 		
 		public override  CX_XML.CX_node B_ToXml()
@@ -308,7 +308,7 @@ namespace STS
 			// system's Mode. Either way, the backup heater is set to inside, and aname is the
 			// tank's Name.
 			n.Name = aname;
-			if(method == (int)Method_choose.Method_A){n.Mode = 1;n.backup_heat_inside  = true; this.Solar_Tanks.Add(n);}
+			if(method == (int)Method_choose.Method_A){n.Mode = (int)ModeSolar.Water;n.backup_heat_inside  = true; this.Solar_Tanks.Add(n);}
 			else {n.backup_heat_inside = true; n.Mode = this.Mode; this.Solar_Tanks.Add(n);}
 			
 		}
@@ -395,8 +395,8 @@ namespace STS
 			{
 				switch (this.Solar_Tanks[i].Position)
 				{
-					case 1:{un_hs = true ;break;}
-					case 2:{outside = true;break;}
+					case (int)Tank_position.un_heated_space:{un_hs = true ;break;}
+					case (int)Tank_position.Outside:{outside = true;break;}
 				}
 		}
 			for(int j=0;j<12;j++)

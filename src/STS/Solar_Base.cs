@@ -184,7 +184,7 @@ namespace STS
             {
                 // For method 1 the yearly figure is always rebuilt from the monthly values.
                 // Otherwise it returns the last stored or assigned value.
-                if (1 == method)
+                if (method == (int)Method_choose.Method_B)
                 {
                     _QW_sol_an = 0;
                     for (int i = 0; i < 12; i++)
@@ -213,7 +213,7 @@ namespace STS
                 double[] a = new double[12];
                 // In mode 1 only hot water counts, and heating contributions are ignored in the
                 // combined total.
-                if (Mode == 1)
+                if (Mode == (int)ModeSolar.Water)
                 {
                     for (int i = 0; i < 12; i++)
                     {
@@ -596,7 +596,7 @@ namespace STS
             // Method 0 adds a single yearly recoverable auxiliary loss, so the monthly array does
             // not include it. Other methods add a monthly profile to both the yearly and the
             // monthly totals.
-            if (method == 0)
+            if (method == (int)Method_choose.Method_A)
             {
                 _Qsol_ls_rbl += _System_auxiliary.A_Recoverable_Losses(_method, _Climat);
             }

@@ -211,7 +211,7 @@ namespace STS
 
 		//variables locales
 		double _Tw=40;
-		int[]  _length_month = new int[]{744,672,744,720,744,720,744,744,720,744,720,744};
+		int[]  _length_month = new int[]{(int)month_Length._31j,(int)month_Length._28j,(int)month_Length._31j,(int)month_Length._30j,(int)month_Length._31j,(int)month_Length._30j,(int)month_Length._31j,(int)month_Length._31j,(int)month_Length._30j,(int)month_Length._31j,(int)month_Length._30j,(int)month_Length._31j};
 
 		/// <summary>
 		/// Both bounds default to 0 until loaded from XML or set through i_Heating_season.

@@ -201,16 +201,16 @@ namespace STS
             _IAM=0;
             switch (_incidence)
             {
-                case 3:
+                case (int)Collector_Incidence.evacuated_tubular_with_circular_absorber:
                     _IAM=1;
                     return;
-                case 2:
+                case (int)Collector_Incidence.evacuated_tubular_with_flat_absorber:
                     _IAM=0.97;
                     return;
-                case 0:
+                case (int)Collector_Incidence.flat_plate_gazed:
                     _IAM=0.94;
                     return;
-                case 1:
+                case (int)Collector_Incidence.unglazed:
                     _IAM =1;
                     return;
                 default:

@@ -176,14 +176,14 @@ namespace STS
                     double _Te = 20;
                     switch (this._position)
                     {
-                        case 0: //innen im beheizten Raum
+                        case (int)Tank_position.Heated_space: //innen im beheizten Raum
                             _Te = 20; break;
-                        case 2: //im Aussenwand
+                        case (int)Tank_position.Outside: //im Aussenwand
                             // For a tank in the outside wall, the ambient temperature is halfway
                             // between the monthly mean outside temperature and 20. Example:
                             // Te_avg_month = 0 gives 10.
                             _Te = clim.Te_avg_month + (20 - clim.Te_avg_month) / 2; break;
-                        case 1: //im unbeheizten Raum
+                        case (int)Tank_position.un_heated_space: //im unbeheizten Raum
                             _Te = clim.Te_avg_month; break;
                         default:
                             _Te = 20;
@@ -192,7 +192,7 @@ namespace STS
 
                     switch (this._mode)
                     {
-                        case 0: //solar Heizung
+                        case (int)ModeSolar.Heat: //solar Heizung
                             // When the usable heat is zero the loss is forced to zero. This avoids
                             // dividing by zero and gives no loss in months with no solar use.
                             if (Qh_sol_us_m[i] == 0)
@@ -211,7 +211,7 @@ namespace STS
 
                             }
                             break;
-                        case 1: //Solar WW
+                        case (int)ModeSolar.Water: //Solar WW
 
                             if (Qw_sol_us_m[i] == 0)
                             {
@@ -230,7 +230,7 @@ namespace STS
                             break;
                         // A combined tank carries both the heating and the hot-water loss, each
                         // found with the same formulas as the single-purpose modes.
-                        case 2:
+                        case (int)ModeSolar.heat_water:
                             if (Qh_sol_us_m[i] == 0)
                             {
                                 _Qh_sol_st_ls_m[i] = 0;
@@ -297,15 +297,15 @@ namespace STS
                     {
                         switch (_position)
                         {
-                            case 0:
+                            case (int)Tank_position.Heated_space:
                                 _QH_sol_ls_nrbl_m[i] = 0;
                                 _QH_sol_ls_rbl_m[i] = _Qh_sol_st_ls_m[i] + _Qw_sol_st_ls_m[i];
                                 break;
-                            case 1:
+                            case (int)Tank_position.un_heated_space:
                                 _QH_sol_ls_nrbl_m[i] = 0.5 * (_Qh_sol_st_ls_m[i] + _Qw_sol_st_ls_m[i]);
                                 _QH_sol_ls_rbl_m[i] = 0.5 * (_Qh_sol_st_ls_m[i] + _Qw_sol_st_ls_m[i]);
                                 break;
-                            case 2:
+                            case (int)Tank_position.Outside:
                                 _QH_sol_ls_nrbl_m[i] = (_Qh_sol_st_ls_m[i] + _Qw_sol_st_ls_m[i]);
                                 _QH_sol_ls_rbl_m[i] = 0;
                                 break;
@@ -326,16 +326,16 @@ namespace STS
         {
             switch (this._mode )
             {
-                case 2: //Combined storage tank
+                case (int)ModeSolar.heat_water: //Combined storage tank
                     // In a combined tank, the share faux is reserved for the backup heater, so
                     // only the rest counts as solar volume. Example: Vnom = 300 and faux = 0.5
                     // give 150.
                     _Vsol = _Vnom * (1 - _faux);
                     break;
-                case 0:
+                case (int)ModeSolar.Heat:
                     _Vsol = _Vnom;
                     break;
-                case 1:
+                case (int)ModeSolar.Water:
                 default:
                     _Vsol = _Vnom;
                     break;
@@ -352,15 +352,15 @@ namespace STS
             {
                 switch (this._mode)  
                 {
-                    case 0:
+                    case (int)ModeSolar.Heat:
                         _Vsol_H[i] = _Vsol;
                         _Vsol_W[i] = 0;
                         break;
-                    case 1:
+                    case (int)ModeSolar.Water:
                         _Vsol_H[i] = 0;
                         _Vsol_W[i] = _Vsol;
                         break;
-                    case 2:
+                    case (int)ModeSolar.heat_water:
                         _Vsol_H[i] = _Vsol;
                         _Vsol_W[i] = _Vsol;
                         break;
@@ -406,13 +406,13 @@ namespace STS
             double _xs = 0;
             switch (_x)
             {
-                case 0:
+                case (int)mode_x.backup_permanent_power_supply:
                     _xs = 1.0;
                     break;
-                case 1:
+                case (int)mode_x.night_backup:
                     _xs = 0.7;
                     break;
-                case 2:
+                case (int)mode_x.emergency_backup:
                     _xs = 0.3;
                     break;
 
@@ -430,15 +430,15 @@ namespace STS
         {
             switch (_Mode_faux)
             {
-                case 0:
+                case (int)Modefaux.User:
                     break;
-                case 1:
+                case (int)Modefaux.calculate:
                     _faux = B_Perform_x() * _Vbu / _Vnom;
                     break;
-                case 2:
+                case (int)Modefaux.vertical_default:
                     _faux = 0.50;
                     break;
-                case 3:
+                case (int)Modefaux.horizontal_default:
                     _faux = 0.66;
                     break;
 
@@ -803,13 +803,13 @@ namespace STS
                 {
                     switch (_Type_a1_a2)
                     {
-                        case 1:
+                        case (int)Mode_a1.evacuated_tubular_collectors:
                             _a1 = 3.0;
                             break;
-                        case 2:
+                        case (int)Mode_a1.glazed_collector:
                             _a1 = 6.0;
                             break;
-                        case 3:
+                        case (int)Mode_a1.unglazed_collector:
                             _a1 = 20.0;
                             break;
                     }
@@ -818,13 +818,13 @@ namespace STS
                 {
                     switch (_Type_a1_a2)
                     {
-                        case 1:
+                        case (int)Mode_a1.evacuated_tubular_collectors:
                             _a1 = 1.8;
                             break;
-                        case 2:
+                        case (int)Mode_a1.glazed_collector:
                             _a1 = 3.5;
                             break;
-                        case 3:
+                        case (int)Mode_a1.unglazed_collector:
                             _a1 = 15.0;
                             break;
                     }
@@ -940,7 +940,7 @@ namespace STS
         /// </summary>
         public double A_Recoverable_Losses(int _method, Solar_Climat _climat)
         {
-            if (_method == 0)
+            if (_method == (int)Method_choose.Method_A)
             {
                 _QH_sol_ls_rbl = 0;
                 for (int month = 0; month < 12; month++)
@@ -1248,10 +1248,10 @@ namespace STS
                 {
                     switch (this.Solar_Tanks[i].Position)
                     {
-                        case 1: //Tank in unheated space
+                        case (int)Tank_position.un_heated_space: //Tank in unheated space
                             _pipe_ON_buildings = true;
                             break;
-                        case 2: //Tank in external wall
+                        case (int)Tank_position.Outside: //Tank in external wall
                             _pipe_ON_tank = true;
                             break;
 
