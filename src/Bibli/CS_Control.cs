@@ -13,9 +13,9 @@ namespace Bibli
 		{
 		  switch(e.KeyChar)
 			{
-				case (char)8: 
+				case '\b': 
 					break;
-				case (char)13: 
+				case '\r': 
 					break;
 				case '.':
                 // A second '.' is refused, whatever the caret position.

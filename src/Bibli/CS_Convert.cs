@@ -94,13 +94,13 @@ namespace Bibli
 			if(valeurs.Length==2)
 			{
 				//decimal!=0
-				if(Convert.ToInt32(valeurs[1].Length)!=0 )
+				if(valeurs[1].Length!=0 )
 				{
 					//partie entière non vide
-					if(Convert.ToInt32(valeurs[0].Length)!=0)
-						return Convert.ToDouble(valeurs[0]) + Convert.ToDouble(valeurs[1])/Math.Pow(10,Convert.ToDouble(valeurs[1].Length));
+					if(valeurs[0].Length!=0)
+						return Convert.ToDouble(valeurs[0]) + Convert.ToDouble(valeurs[1])/Math.Pow(10,valeurs[1].Length);
 					else
-						return  Convert.ToDouble(valeurs[1])/Math.Pow(10,Convert.ToDouble(valeurs[1].Length));
+						return  Convert.ToDouble(valeurs[1])/Math.Pow(10,valeurs[1].Length);
 				}
 				// An empty decimal part, as in "5.", keeps only the whole part; a lone point gives 0.
 				return valeurs[0]=="" ? 0 : Convert.ToDouble(valeurs[0]);

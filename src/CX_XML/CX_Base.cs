@@ -458,11 +458,11 @@ namespace CX_XML
 				for(int i=0;i<old_list_champs.Count;i++) //old_list_champs 糬e sous la forme ancien nom/deuxi灥 nom
 				{
 					tbl_old_new_champs=(old_list_champs[i].ToString()).Split('/');
-					if(search_collection(tbl_champs, tbl_old_new_champs[0].ToString()))
+					if(search_collection(tbl_champs, tbl_old_new_champs[0]))
 					{
 						// A failed rename marks the whole update as failed, but the remaining
 						// entries are still processed.
-						if(Rename_champs(tbl_old_new_champs[0].ToString(), tbl_old_new_champs[1].ToString(),mnode)==false)
+						if(Rename_champs(tbl_old_new_champs[0], tbl_old_new_champs[1],mnode)==false)
 							flag=false;
 						if(tbl_old_new_champs.Length>2 && modifie_valeur_champs(tbl_old_new_champs, mnode)==false)
 							flag=false;

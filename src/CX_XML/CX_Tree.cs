@@ -209,7 +209,7 @@ namespace CX_XML
                 try
                 {
                     TreeView Treev = (TreeView)sender;
-                    return (TreeNode)Treev.SelectedNode;
+                    return Treev.SelectedNode;
                 }
                 catch (System.Exception)
                 {

@@ -13,7 +13,7 @@ namespace CX_XML
 		{
 			
 			this.node=new CX_node();
-			Version="? version = "+(char)34+"1.0"+(char)34+" ?";
+			Version="? version = "+'"'+"1.0"+'"'+" ?";
 		
 		}
 		#region Lecture
@@ -60,9 +60,9 @@ namespace CX_XML
       {
           // Each tab becomes a space and both ends are trimmed, so later name and value reads see
           // only spaces.
-          while (this.buffer.IndexOf((char)9)>-1)
+          while (this.buffer.IndexOf('\t')>-1)
 			{
-			this.buffer = this.buffer.Replace(((char)9).ToString()," ").Trim();
+			this.buffer = this.buffer.Replace("\t"," ").Trim();
 			}
       }
        private void TraiteBuffer()
@@ -253,12 +253,12 @@ namespace CX_XML
             // throw the split off. Spaces around '=' and single quotes are read as in a="1".
             noeud=System.Text.RegularExpressions.Regex.Replace(noeud,"\\s*=\\s*'([^']*)'","=\"$1\"");
             noeud=System.Text.RegularExpressions.Regex.Replace(noeud,"\\s*=\\s*\"","=\"");
-            noeud=noeud.Replace("="+((char)34), "§");
-          for(int t1=0;t1<(noeud.Split((char)34).Length-1);t1++)
+            noeud=noeud.Replace("="+'"', "§");
+          for(int t1=0;t1<(noeud.Split('"').Length-1);t1++)
                {
                attrNoeud = new CX_attribut();
-               attrNoeud.Name = noeud.Split((char)34)[t1].Trim().Split('§')[0];
-               attrNoeud.Value = System.Net.WebUtility.HtmlDecode(noeud.Split((char)34)[t1].Trim().Split('§')[1]);
+               attrNoeud.Name = noeud.Split('"')[t1].Trim().Split('§')[0];
+               attrNoeud.Value = System.Net.WebUtility.HtmlDecode(noeud.Split('"')[t1].Trim().Split('§')[1]);
                attrConteneur.Add(attrNoeud);
            }    
             return attrConteneur ;
@@ -266,14 +266,14 @@ namespace CX_XML
 		 
 		public void save(string file) 
 		{StreamWriter E=new StreamWriter(file,false,Encoding.UTF8);
-		 E.WriteLine("<?xml version="+((char)34)+"1.0"+((char)34)+" encoding="+((char)34)+"UTF-8"+((char)34)+" ?>");
+		 E.WriteLine("<?xml version="+'"'+"1.0"+'"'+" encoding="+'"'+"UTF-8"+'"'+" ?>");
 		 E.Write(this.node.ToXml());
 		 E.Flush();E.Close();
 		}
 		public void SaveforXsl(string file,string FileXslnoPtah) 
         {StreamWriter E=new StreamWriter(file);
-         E.WriteLine("<?xml version="+((char)34)+"1.0"+((char)34)+" encoding="+((char)34)+"UTF-8"+((char)34)+" ?>");
-         E.WriteLine("<?xml-stylesheet type="+((char)34)+"text/xsl"+((char)34)+" href="+((char)34)+FileXslnoPtah+((char)34)+"?>");
+         E.WriteLine("<?xml version="+'"'+"1.0"+'"'+" encoding="+'"'+"UTF-8"+'"'+" ?>");
+         E.WriteLine("<?xml-stylesheet type="+'"'+"text/xsl"+'"'+" href="+'"'+FileXslnoPtah+'"'+"?>");
          E.Write(this.node.ToXml());
          E.Flush();E.Close();
         }
@@ -285,7 +285,7 @@ namespace CX_XML
 		{StreamWriter E=new StreamWriter(file,false,Encoding.UTF8);
 		 E.WriteLine("<HTML>");
 		 E.WriteLine("<HEAD>");
-		 E.WriteLine("<link rel="+((char)34)+"stylesheet"+((char)34)+" href="+((char)34)+"dddStyle.css"+((char)34)+" type="+((char)34)+"Text/css"+((char)34)+">");
+		 E.WriteLine("<link rel="+'"'+"stylesheet"+'"'+" href="+'"'+"dddStyle.css"+'"'+" type="+'"'+"Text/css"+'"'+">");
 		 E.WriteLine("</HEAD>") ;
 		 E.WriteLine("<BODY>") ;
 		E.WriteLine(this.node.ToHTM(""));
@@ -295,19 +295,19 @@ namespace CX_XML
 		}
 		public void Save_Xsl(string file)
 		{StreamWriter E=new StreamWriter(file,false,Encoding.UTF8);
-		 E.WriteLine("<xsl:stylesheet version="+((char)34)+"1.0"+((char)34)+" xmlns:xsl="+((char)34)+"http://www.w3.org/1999/XSL/Transform"+((char)34)+">");
-		 E.WriteLine("<xsl:template match="+((char)34)+"/"+((char)34)+"> ");
+		 E.WriteLine("<xsl:stylesheet version="+'"'+"1.0"+'"'+" xmlns:xsl="+'"'+"http://www.w3.org/1999/XSL/Transform"+'"'+">");
+		 E.WriteLine("<xsl:template match="+'"'+"/"+'"'+"> ");
 		 E.WriteLine("<HTML>");
 		 E.WriteLine("<HEAD>");
-		 E.WriteLine("<link rel="+((char)34)+"stylesheet"+((char)34)+" href="+((char)34)+"dddStyle.css"+((char)34)+" type="+((char)34)+"Text/css"+((char)34)+"/>");
-		 E.WriteLine("<script language="+((char)34)+"javascript"+((char)34)+" src="+((char)34)+"ctr.js"+((char)34)+"> ");
+		 E.WriteLine("<link rel="+'"'+"stylesheet"+'"'+" href="+'"'+"dddStyle.css"+'"'+" type="+'"'+"Text/css"+'"'+"/>");
+		 E.WriteLine("<script language="+'"'+"javascript"+'"'+" src="+'"'+"ctr.js"+'"'+"> ");
 		 E.WriteLine("</script>") ;
 		 E.WriteLine("</HEAD>") ;
 		 E.WriteLine("<BODY>") ;
-		 E.WriteLine("<form name="+((char)34)+"form"+((char)34)+" method="+((char)34)+"POST"+((char)34)+">");
+		 E.WriteLine("<form name="+'"'+"form"+'"'+" method="+'"'+"POST"+'"'+">");
 		 // Applies templates only from the root element name; the per-node templates come from
 		 // ToXsl below.
-		 E.WriteLine("<xsl:apply-templates select="+((char)34)+this.node.Name+((char)34)+"/>");//on appel tout
+		 E.WriteLine("<xsl:apply-templates select="+'"'+this.node.Name+'"'+"/>");//on appel tout
 		 E.WriteLine("</form>") ;
 		 E.WriteLine("</BODY>") ;
 		 E.WriteLine("</HTML>") ;		

@@ -96,9 +96,9 @@ namespace Garterel
                 l.csclass = "tabnormal";
                 l.EVEN_SOURIS = eventsouris;
 
-                for (int j = 0; j < ((CH_ligne)tabe.Ligne[i]).Colonne.Count; j++)
+                for (int j = 0; j < l.Colonne.Count; j++)
                 {
-                    CH_colonne c = (CH_colonne)((CH_ligne)tabe.Ligne[i]).Colonne[j];
+                    CH_colonne c = (CH_colonne)l.Colonne[j];
                     if (DataCol != null)
                     {
                         switch (DataCol[j])

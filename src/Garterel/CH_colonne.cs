@@ -20,7 +20,7 @@ namespace Garterel
 
 	 public CH_colonne()
 		{
-		guillement=(char)34;
+		guillement='"';
 		// An attribute comes out as name="value" followed by a space, e.g. width="40" with a
 		// trailing blank, so several can be joined back to back.
 		debut="="+guillement;
