@@ -113,8 +113,7 @@ namespace Bibli
 		/// </summary>
 		public static bool isHeure(string mvalue)
 		{
-			string[] nbr=null;
-			nbr=mvalue.Split(':');
+			string[] nbr=mvalue.Split(':');
 			if(nbr.Length!=3)
 				return false;
 			for(int x=0;x<nbr.Length;x++)

@@ -38,11 +38,7 @@ namespace Bibli
        //Converter une string en doubleString
         public static double[] StringtoTDouble(string valeur)
         {
-            string[] Sommestring;
-
-            Sommestring = valeur.Split('/');
-
-            return TstringtoTdouble(Sommestring);
+            return TstringtoTdouble(valeur.Split('/'));
         }
 
     }

@@ -27,10 +27,7 @@ namespace Bibli
 		}
 		public double m_Loi_Normale(double X)
 		{
-			double _moy=Moyenne;
-			double _Ecart_type=this.Ecart_Type;
-			double _nb_echantillon=nb;
-			return Statistique.m_Loi_Normale(X,_moy,_Ecart_type,_nb_echantillon);
+			return Statistique.m_Loi_Normale(X,Moyenne,Ecart_Type,nb);
 		}
 		/// <summary>
 		/// Returns expected counts for buckets starting at 0, Intervalle, 2*Intervalle and so on up
@@ -46,7 +43,6 @@ namespace Bibli
 			int j=0;
 			for(int i=0;i<=99;i=i+Intervalle)
 			{
-				double x=this.m_Loi_Normale(i);
 				retour[j]=System.Math.Round((this.m_Loi_Normale(i)+this.m_Loi_Normale(i+1))*Intervalle/2,1);
 				j++;
 			}

@@ -46,8 +46,7 @@ namespace Bibli
 		/// </summary>
 		public static int HtoS(DateTime  mtime)
 		{
-			int rtn=(mtime.Hour*3600)+(mtime.Minute*60)+mtime.Second;
-			return rtn;
+			return (mtime.Hour*3600)+(mtime.Minute*60)+mtime.Second;
 		}
 
 		/// <summary>
@@ -56,11 +55,8 @@ namespace Bibli
 		/// </summary>
 		public static int StringToS(string mt) 
 		{
-			int rtn;
-			string [] tt;
-			tt=mt.Split(':');
-			rtn=Convert.ToInt32(tt[0])*3600+Convert.ToInt32( tt[1])*60+Convert.ToInt32(tt[2]);
-			return rtn;
+			string [] tt=mt.Split(':');
+			return Convert.ToInt32(tt[0])*3600+Convert.ToInt32( tt[1])*60+Convert.ToInt32(tt[2]);
 		}
 
 		private int seconde;

@@ -59,7 +59,6 @@ namespace CX_XML
 			name_el.Clear();
 			GenereControle gc=new GenereControle(pathserver);
 			NodeElement(nd);
-			CX_node nodeseul=new CX_node();
 			for (int i=0;i < name_el.Count;i++)
 			{
 				// The first element of that name, wherever it stands in the document.
@@ -86,7 +85,6 @@ namespace CX_XML
 				s.WriteLine("</HTML>");
 				s.Flush();
 				s.Close();
-				s=null;
 			}
 		}
 

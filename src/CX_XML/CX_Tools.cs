@@ -52,9 +52,7 @@ namespace CX_XML
 		/// </summary>
 		public static CX_node NodesWithParentOnly(CX_node Node)
 		{
-			CX_node nd=new CX_node();
-			// The node built just above is replaced by the result of Copy.
-			nd=Copy(Node);
+			CX_node nd=Copy(Node);
 			for (int i=0;i<Node.Nodes.Count;i++)
 			{
 				if (Node.Nodes[i].Nodes.Count>0)
@@ -70,7 +68,6 @@ namespace CX_XML
 		/// <returns></returns>
 		public static string[] ToString_Name(CX_node node)
 		{
-			string [] liste=null;
 			int nbr=0;
 			// First pass only counts leaf children so the array can be sized exactly; a node with
 			// no leaf children gives an empty array, not null.
@@ -79,7 +76,7 @@ namespace CX_XML
 				if (node.Nodes[i].Nodes.Count==0)
 					nbr=nbr+1;
 			}
-			liste=new string[nbr];
+			string [] liste=new string[nbr];
 			nbr=0;
 			for (int i=0;i<node.Nodes.Count;i++)
 			{
@@ -100,14 +97,13 @@ namespace CX_XML
 		/// </summary>
 		public static string [] ToString_Value(CX_node node)
 		{
-			string [] liste=null;
 			int nbr=0;
 			for (int i=0;i<node.Nodes.Count;i++)
 			{
 				if (node.Nodes[i].Nodes.Count==0)
 					nbr=nbr+1;
 			}
-			liste=new string[nbr];
+			string [] liste=new string[nbr];
 			nbr=0;
 			for (int i=0;i<node.Nodes.Count;i++)
 			{

@@ -134,9 +134,7 @@ namespace CX_XML
                     // not changed here.
                     TreeNode TreeN = ((TreeView)T).SelectedNode.Nodes.Add("copy_" + tnode.Text);
                     TreeN.ImageIndex = tnode.ImageIndex;
-                    CX_node TreeXml=(CX_node)tnode.Tag;
-                    CX_node n = CX_Tools.Copy(TreeXml);
-                    TreeN.Tag = n;
+                    TreeN.Tag = CX_Tools.Copy((CX_node)tnode.Tag);
                     return true;
                 }
                 catch
@@ -159,11 +157,10 @@ namespace CX_XML
                     TreeNode TreeN1 = ((TreeView)T).SelectedNode;
                     TreeNode TreeN = ((TreeView)T).SelectedNode.Nodes.Add("copy_" + tnode.Text);
                     TreeN.ImageIndex = tnode.ImageIndex;
-                    CX_node TreeXml = (CX_node)tnode.Tag;
                     // Copies the node, then pastes each child recursively under the new tree node,
                     // whose copy then holds the pasted child's own node. The selection is moved
                     // temporarily for each recursive call and restored afterwards.
-                    CX_node N = CX_Tools.Copy(TreeXml);
+                    CX_node N = CX_Tools.Copy((CX_node)tnode.Tag);
                     TreeN.Tag = N;
                     for (cpt = 0; cpt < tnode.Nodes.Count; cpt++)
                     {

@@ -74,17 +74,15 @@ namespace CX_XML
             {
                 mi++;
 
-                cpt = 0;
                 cpt1 = 0;
                 while (cpt1 < Nodes.Count)
                 {
                     if (Nodes[cpt1].Name.ToUpper().Trim() == ch[mi - 1].ToUpper().Trim())
                     {
-                        cpt = cpt1;
                         // Position records each matching child index and then appends a
                         // placeholder 0; the last entry is always that placeholder, hence the
                         // Count - 1 bound below.
-                        Position[Position.Count - 1] = cpt;
+                        Position[Position.Count - 1] = cpt1;
                         Position.Add(0);
                     }
                     cpt1 = cpt1 + 1;
@@ -106,7 +104,6 @@ namespace CX_XML
                 return nnode;
             }
             
-                cpt = 0;
                 cpt1 = 0;
                 // Last segment: every child whose name matches is returned, in child order; no
                 // match gives an empty collection.
@@ -114,8 +111,7 @@ namespace CX_XML
                 {
                     if (Nodes[cpt1].Name.ToUpper().Trim() == ch[mi].ToUpper().Trim())
                     {
-                        cpt = cpt1;
-                        nnode.Add(Nodes[cpt]);
+                        nnode.Add(Nodes[cpt1]);
                     }
                     cpt1 = cpt1 + 1;
                 }
@@ -152,8 +148,7 @@ namespace CX_XML
                     return Nodes[cpt1];
                 }
             }
-            CX_node Returnnode = new CX_node();
-            return Returnnode;
+            return new CX_node();
 
         }
         public CX_nodes Fieldsnodes(string Nomnode)

@@ -186,7 +186,6 @@ namespace Space_DataBase
           }
           DS1=null;
           closeconn();
-          DS1=null;
           return mresult;
         }
         catch(Exception ex)
@@ -640,12 +639,9 @@ namespace Space_DataBase
     {
       try
       {
-       DataSet DS1=new DataSet();
-       DataSet DS2=new DataSet();
-
           // ces lignes copie les structures des deux tables
-          DS1=mDataSet1.Copy();
-          DS2=mDataSet2.Copy();
+          DataSet DS1=mDataSet1.Copy();
+          DataSet DS2=mDataSet2.Copy();
  
           // fusion de la structure de ds2 avec ds1
           // la premiere table ne sera pas changée,
