@@ -399,7 +399,7 @@ namespace CX_XML
 				return false;
 			}
 		}
-		private bool Rename_champs(string X,string Y, CX_node mnode)
+		private bool Rename_champs(string old_champs,string new_champs, CX_node mnode)
 		{			
 			Space_DataBase.C_DataBase mbase=new Space_DataBase.C_DataBase();
 			mbase.nombase=this.nombase;
@@ -407,7 +407,7 @@ namespace CX_XML
 			try
 			{
 				mbase.opencon();
-				mbase.Champs_Modify_Name(mnode.Name,X,Y);
+				mbase.Champs_Modify_Name(mnode.Name,old_champs,new_champs);
 				mbase.closeconn();
 				return true;
 			}
@@ -418,22 +418,22 @@ namespace CX_XML
 			}
 		}
 		/// <summary>
-		/// xy has the form old field/new field/old value/new value, and both values are turned into
-		/// numbers before the update.
+		/// old_new_champs has the form old field/new field/old value/new value, and both values are
+		/// turned into numbers before the update.
 		/// </summary>
-		private bool modifie_valeur_champs(string[] xy, CX_node mnode)
+		private bool modifie_valeur_champs(string[] old_new_champs, CX_node mnode)
 		{	
-			xy[2]=Bibli.CS_Convert.stringtodouble(xy[2]).ToString();
-			xy[3]=Bibli.CS_Convert.stringtodouble(xy[3]).ToString();
+			old_new_champs[2]=Bibli.CS_Convert.stringtodouble(old_new_champs[2]).ToString();
+			old_new_champs[3]=Bibli.CS_Convert.stringtodouble(old_new_champs[3]).ToString();
 			Space_DataBase.C_DataBase mbase=new Space_DataBase.C_DataBase();
 			mbase.nombase=this.nombase;
 			mbase.path=this.path;
 			try
 			{
 				mbase.opencon();
-				// xy[1] is passed both as the field to set and as the field to match, so only rows
-				// holding the old value get the new one.
-				mbase.Valeur_Modify(mnode.Name,xy[1],xy[2],xy[1],xy[3]);
+				// old_new_champs[1] is passed both as the field to set and as the field to match, so
+				// only rows holding the old value get the new one.
+				mbase.Valeur_Modify(mnode.Name,old_new_champs[1],old_new_champs[2],old_new_champs[1],old_new_champs[3]);
 				mbase.closeconn();
 				return true;
 			}
@@ -708,7 +708,7 @@ namespace CX_XML
 			}
 		}
 		// methode appel谠kelconversion sexecute
-		private void Convertir_base(CX_node ndm1,string PathConversion_xml)
+		private void Convertir_base(CX_node ndModele,string PathConversion_xml)
 		{
 			// Entries have the form old name/new name, or old name/new name/old value/new value
 			// when a "new" attribute is present; decimal commas are turned into points.
@@ -729,35 +729,35 @@ namespace CX_XML
 				else
 					m_list_old_champs.Add(conversion.node.Nodes[i].Value+"/"+conversion.node.Nodes[i].Name);
 			}
-			RecurseConvertir_base(ndm1);
+			RecurseConvertir_base(ndModele);
 			if(flag_base==true)
 				Console.WriteLine("Conversion de la base réussie");
 			else
 				Console.WriteLine("une erreur est survenue lors de la conversion de la base");
 		}
 		// m閠hode de descente r嶾urssive dans le document source pour mettre a jour la base de donnt正correspondant
-		private void RecurseConvertir_base(CX_node ndm2)
+		private void RecurseConvertir_base(CX_node ndModele)
 		{
 			string current_table="";
 			for(int i=0;i<conversion.node.Nodes.Count;i++)
 			{
 				// An entry named after the node, without regard to case, gives the table's old
 				// name as its value.
-				if(ndm2.Name.Trim().ToUpper()==conversion.node.Nodes[i].Name.Trim().ToUpper())
+				if(ndModele.Name.Trim().ToUpper()==conversion.node.Nodes[i].Name.Trim().ToUpper())
 				{
 					current_table=conversion.node.Nodes[i].Value;
 				}
 			}
 			// One failure marks the conversion as failed, but the descent still goes on through
 			// the remaining children.
-			if(DATABASE_UPDATE_TABLE(ndm2, current_table, m_list_old_champs)==false)
+			if(DATABASE_UPDATE_TABLE(ndModele, current_table, m_list_old_champs)==false)
 				flag_base=false;
-			for (int i=0;i<ndm2.Nodes.Count;i++)
+			for (int i=0;i<ndModele.Nodes.Count;i++)
 			{
 				// Only children that have children of their own become tables; leaves are columns
 				// of their parent.
-				if (ndm2.Nodes[i].Nodes.Count>0)
-					RecurseConvertir_base(ndm2.Nodes[i]);
+				if (ndModele.Nodes[i].Nodes.Count>0)
+					RecurseConvertir_base(ndModele.Nodes[i]);
 			}
 		}
 	}

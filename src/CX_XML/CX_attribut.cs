@@ -45,9 +45,9 @@ namespace CX_XML
 		/// <summary>
 		/// Ajoute un attribut
 		/// </summary>
-		public void Add(CX_attribut mnode)
+		public void Add(CX_attribut mattribut)
 		{
-			List.Add(mnode);
+			List.Add(mattribut);
 		}
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace CX_XML
 		/// <summary>
 		/// Retourne l'index de l'attribut portant le nom passé en paramètre
 		/// </summary>
-		public int GetByName(string Index)
+		public int GetByName(string nom)
 		{
 			// dr stays -1 when nothing matches, and callers read -1 as not found.
 			int i=0,dr=-1;
@@ -72,7 +72,7 @@ namespace CX_XML
 				{
 					// Names match without regard to case and the first match wins; every stored
 					// attribute needs a non-null Name.
-					if( ((CX_attribut)List[i]).Name.ToLower()==Index.ToLower())
+					if( ((CX_attribut)List[i]).Name.ToLower()==nom.ToLower())
 						dr=i;
 					i++;
 				}

@@ -47,10 +47,10 @@ namespace CX_XML
 			d=this.buffer.IndexOf("-->",g);
 			this.buffer = this.buffer.Substring(0,g)+ (d>-1 ? this.buffer.Substring(d+3) : "");
 			}
-		while (this.Balise_ouverture_Comment(ref buffer)>-1)
+		while (this.Balise_ouverture_Instruction(ref buffer)>-1)
 			{
-			g=this.Balise_ouverture_Comment(ref buffer);
-			d=this.Balise_fermeture_comment(ref buffer);
+			g=this.Balise_ouverture_Instruction(ref buffer);
+			d=this.Balise_fermeture_Instruction(ref buffer);
 			this.buffer = this.buffer.Substring(0,g)+ (d>-1 ? this.buffer.Substring(d+2) : "");
             
                }
@@ -141,11 +141,11 @@ namespace CX_XML
 				}
 			return System.Net.WebUtility.HtmlDecode(s.Trim());
 		}
-		private int Balise_ouverture_Comment(ref string Ligne)
+		private int Balise_ouverture_Instruction(ref string Ligne)
 		{return Ligne.IndexOf("<?");}
         // The first "?>" after the first "<?".
-        private int Balise_fermeture_comment(ref string Ligne)
-		{return Ligne.IndexOf("?>",Balise_ouverture_Comment(ref Ligne));}
+        private int Balise_fermeture_Instruction(ref string Ligne)
+		{return Ligne.IndexOf("?>",Balise_ouverture_Instruction(ref Ligne));}
 		private int Balise_ouverture(ref string Ligne)
 		{return Ligne.IndexOf("<");}
 		private int Balise_fermeture(ref string Ligne)
@@ -270,16 +270,16 @@ namespace CX_XML
 		 E.Write(this.node.ToXml());
 		 E.Flush();E.Close();
 		}
-		public void SaveforXsl(string file,string FileXslnoPtah) 
+		public void SaveforXsl(string file,string FileXslnoPath) 
         {StreamWriter E=new StreamWriter(file);
          E.WriteLine("<?xml version="+'"'+"1.0"+'"'+" encoding="+'"'+"UTF-8"+'"'+" ?>");
-         E.WriteLine("<?xml-stylesheet type="+'"'+"text/xsl"+'"'+" href="+'"'+FileXslnoPtah+'"'+"?>");
+         E.WriteLine("<?xml-stylesheet type="+'"'+"text/xsl"+'"'+" href="+'"'+FileXslnoPath+'"'+"?>");
          E.Write(this.node.ToXml());
          E.Flush();E.Close();
         }
 
         #endregion
-        #region Ecituteture
+        #region Ecriture
        
 		public void Save_Html(string file)
 		{StreamWriter E=new StreamWriter(file,false,Encoding.UTF8);

@@ -51,7 +51,7 @@ namespace CX_XML
             }
         }
 
-        public int GetByName(string Index)
+        public int GetByName(string name)
         {
             int t = 0;
             int r = -1;
@@ -61,7 +61,7 @@ namespace CX_XML
                 while (r == -1 && t < List.Count)
                 {
                     // Both sides are lowercased so "Item" and "ITEM" match.
-                    if (((CX_node)List[t]).Name.ToLower() == Index.ToLower())
+                    if (((CX_node)List[t]).Name.ToLower() == name.ToLower())
                     {
                         r = t;
                     }

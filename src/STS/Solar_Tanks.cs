@@ -27,9 +27,9 @@ namespace STS
 
         }
 
-        public void Add(Solar_Tank mnode)
+        public void Add(Solar_Tank tank)
         {
-            List.Add(mnode);
+            List.Add(tank);
         }
 
         public void Remove(int index)
@@ -42,17 +42,17 @@ namespace STS
             }
         }
 
-        public int GetByName(string Index)
+        public int GetByName(string name)
         {
             int i = 0;
             int j = -1;
             if (List.Count > 0)
             {
                 // The loop stops at the first match, so with duplicate names the lowest index
-                // wins. A null Index or tank Name throws.
+                // wins. A null name or tank Name throws.
                 while (j == -1 & i < List.Count)
                 {
-                    if (((Solar_Tank)List[i]).Name.ToLower() == Index.ToLower())
+                    if (((Solar_Tank)List[i]).Name.ToLower() == name.ToLower())
                     {
                         j = i;
                     }

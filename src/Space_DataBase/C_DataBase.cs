@@ -501,32 +501,32 @@ namespace Space_DataBase
       try
       {
         opencon();
-        ArrayList m_typehtml=recherchetype(mtype);
+        ArrayList m_typesql=recherchetype(mtype);
         string mChampsString="";
         string strCreation="";
         
          if (mcle)
         {
-          if (m_typehtml[0].ToString()=="INTEGER")
+          if (m_typesql[0].ToString()=="INTEGER")
           {
-            m_typehtml[0]=m_typehtml[0]+" IDENTITY(1,1) ";  
+            m_typesql[0]=m_typesql[0]+" IDENTITY(1,1) ";  
           }
         
 
-          mChampsString="(["+mchamps[0]+"] "+m_typehtml[0]+"  CONSTRAINT PKeyMyId PRIMARY KEY";
+          mChampsString="(["+mchamps[0]+"] "+m_typesql[0]+"  CONSTRAINT PKeyMyId PRIMARY KEY";
           for (int i=1;i<=mchamps.Count-1;i++)
           {     
-            mChampsString=mChampsString+",["+mchamps[i]+"] "+m_typehtml[i];
+            mChampsString=mChampsString+",["+mchamps[i]+"] "+m_typesql[i];
           }
           mChampsString=mChampsString+");";
           strCreation="CREATE TABLE  ["+mtable+"] "+mChampsString;
         }
         else
         {
-          mChampsString="(["+mchamps[0]+"] "+m_typehtml[0];
+          mChampsString="(["+mchamps[0]+"] "+m_typesql[0];
           for (int i=1;i<=mchamps.Count-1;i++)
           {
-            mChampsString=mChampsString+",["+mchamps[i]+"] "+m_typehtml[i];
+            mChampsString=mChampsString+",["+mchamps[i]+"] "+m_typesql[i];
           }
           mChampsString=mChampsString+");";
           strCreation="CREATE TABLE  ["+mtable+"] "+mChampsString;
@@ -663,12 +663,12 @@ namespace Space_DataBase
             }
             if (Indexcourantparent==-1) { return null;}
             // enfants
-            DataRow[] TestChild = DS1.Tables[mTable1].Rows[Indexcourantparent].GetChildRows("OUI");
+            DataRow[] ChildRows = DS1.Tables[mTable1].Rows[Indexcourantparent].GetChildRows("OUI");
             
             DS1=null;
             DS2=null;
 
-            return TestChild ;
+            return ChildRows ;
 
         }
         catch(Exception ex)
@@ -687,12 +687,12 @@ namespace Space_DataBase
       try
       {
         opencon();
-        ArrayList m_typehtml=new ArrayList(); 
-        m_typehtml.Add(mtype);
-        m_typehtml=recherchetype(m_typehtml);
-        string mtypehtml=(string)m_typehtml[0];
+        ArrayList m_typesql=new ArrayList(); 
+        m_typesql.Add(mtype);
+        m_typesql=recherchetype(m_typesql);
+        string mtypesql=(string)m_typesql[0];
 
-        string strCreation="ALTER TABLE ["+mtable+"] ADD ["+mchamps+"] "+mtypehtml+";";
+        string strCreation="ALTER TABLE ["+mtable+"] ADD ["+mchamps+"] "+mtypesql+";";
         macommande=new OleDbDataAdapter(strCreation,maconn);
         macommande.Fill(DS1,mtable);
         strCreation="SELECT * FROM ["+mtable+"];";
