@@ -49,19 +49,19 @@ namespace Bibli
 			return retour;
 		}
 		//---------------------------------------
-		//  Probabilit
+		//  Probabilité
 		//---------------------------------------
-		//  1% des donnes infrieures  P1
-		//  2.5% des donnes infrieures  P2,5
-		//  5% des donnes infrieures  P5
-		//  10% des donnes infrieures  P10
-		//  20% des donnes infrieures  P20
-		//  25% des donnes infrieures  P25
-		//  99% des donnes infrieures  P99
-		//  97.5% des donnes infrieures  P97,5
-		//  95% des donnes infrieures  P95
-		//  80% des donnes infrieures  P80
-		//  75%  des donnes infrieures  P75
+		//  1% des données inférieures à P1
+		//  2.5% des données inférieures à P2,5
+		//  5% des données inférieures à P5
+		//  10% des données inférieures à P10
+		//  20% des données inférieures à P20
+		//  25% des données inférieures à P25
+		//  99% des données inférieures à P99
+		//  97.5% des données inférieures à P97,5
+		//  95% des données inférieures à P95
+		//  80% des données inférieures à P80
+		//  75%  des données inférieures à P75
 
 		public double P1
 		{get{return this.Moyenne-2.33*this.Ecart_Type;}}

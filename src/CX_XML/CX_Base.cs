@@ -5,7 +5,7 @@ using System.Data;
 namespace CX_XML
 {
 	/// <summary>
-	/// Description r嶤me de CX_Base.
+	/// Description résumée de CX_Base.
 	/// </summary>
 	public class CX_Base
 	{
@@ -15,7 +15,7 @@ namespace CX_XML
 		System.Data.OleDb.OleDbDataAdapter macommande;
 		System.Data.OleDb.OleDbCommandBuilder sqlbuilder;
 		CX_doc conversion; // fichier de conversion pour mettre a jour le base
-		ArrayList m_list_old_champs; // Sauvegarde des noms d'anciens champs pour les conversions de donn嶪
+		ArrayList m_list_old_champs; // Sauvegarde des noms d'anciens champs pour les conversions de données
 		bool flag_base; // signal d'erreur lors de la conversion
 		public string nombase
 		{
@@ -238,10 +238,10 @@ namespace CX_XML
 			return retour;
 		}
 		
-		/// Fonction cr嶧ion base de donn嶪e
-		// permet de cr嶥r la base de donn嶪 a partir d'un structure XML
+		/// Fonction création base de données
+		// permet de créer la base de données a partir d'un structure XML
 
-		//**** Cr嶧ion base par connection OLEDBconnection ****
+		//**** Création base par connection OLEDBconnection ****
 		public bool Table_Add(CX_node node)
 		{			
 			string requete_sql="";
@@ -455,7 +455,7 @@ namespace CX_XML
 			tbl_champs=Fill_List_champs(mnode.Name);
 			if(old_list_champs!=null)
 			{
-				for(int i=0;i<old_list_champs.Count;i++) //old_list_champs 糬e sous la forme ancien nom/deuxi灥 nom
+				for(int i=0;i<old_list_champs.Count;i++) //old_list_champs est sous la forme ancien nom/deuxième nom
 				{
 					tbl_old_new_champs=(old_list_champs[i].ToString()).Split('/');
 					if(search_collection(tbl_champs, tbl_old_new_champs[0]))
@@ -481,7 +481,7 @@ namespace CX_XML
 		}
 		//*** CALL LES METHODES PC ACCESS
 		//***
-		// Fonction qui sert de point d'entr a lapplication Update
+		// Fonction qui sert de point d'entrée à l'application Update
 		public bool DATABASE_UPDATE_TABLE(CX_node mnode, string old_name_node, ArrayList old_list_champs)
 		{
 			bool mvalide=false;
@@ -493,7 +493,7 @@ namespace CX_XML
 				if (mnode.Nodes[i].Nodes.Count==0)
 					list_champs.Add(mnode.Nodes[i].Name);
 			}
-			// detect s'il faut cr嶥r une nouvelle table
+			// detect s'il faut créer une nouvelle table
 			tbl_tables=Fill_List_tables();
 			// Fill_List_tables returns null when it fails: the table is not updated.
 			if(tbl_tables==null)
@@ -686,9 +686,9 @@ namespace CX_XML
 
         }
 		//========================================
-		// mthode de conversion base vers base
+		// méthode de conversion base vers base
 		//========================================
-		// entr d'un noeud pour pouvoir cr嶩les tables au format de ce noeud
+		// entrée d'un noeud pour pouvoir créer les tables au format de ce noeud
 		// path_old_base chemin de la base source
 		public void Convert_Base(string path_old_base, CX_node ndModele, string PathConversion_xml)
 		{
@@ -707,19 +707,19 @@ namespace CX_XML
 				Console.WriteLine("une erreur est survenue lors de la conversion de la base");
 			}
 		}
-		// methode appel谠kelconversion sexecute
+		// méthode appelée quand la conversion s'exécute
 		private void Convertir_base(CX_node ndModele,string PathConversion_xml)
 		{
 			// Entries have the form old name/new name, or old name/new name/old value/new value
 			// when a "new" attribute is present; decimal commas are turned into points.
 			m_list_old_champs=new ArrayList();
-			flag_base=true; // pour avicr des erreurs de conversion
+			flag_base=true; // pour avertir des erreurs de conversion
 			conversion=new CX_doc();
 			if(PathConversion_xml=="")
 				conversion.node.Name="Rien";
 			else
 				conversion.ReadXml(PathConversion_xml);
-			// Lecture du fichier XML pour pr嶻ver les correspondance d'ancien nom et nouveau nom des champs
+			// Lecture du fichier XML pour prélever les correspondances d'ancien nom et nouveau nom des champs
 			for(int i=0;i<conversion.node.Nodes.Count;i++)
 			{
 				if(conversion.node.Nodes[i].FieldAttribut("new")!="")
@@ -735,7 +735,7 @@ namespace CX_XML
 			else
 				Console.WriteLine("une erreur est survenue lors de la conversion de la base");
 		}
-		// m閠hode de descente r嶾urssive dans le document source pour mettre a jour la base de donnt正correspondant
+		// méthode de descente récursive dans le document source pour mettre a jour la base de données correspondante
 		private void RecurseConvertir_base(CX_node ndModele)
 		{
 			string current_table="";

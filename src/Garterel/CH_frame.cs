@@ -1,7 +1,7 @@
 namespace Garterel
 {
 	/// <summary>
-	/// R猥apitulatif de CH_frame.
+	/// Récapitulatif de CH_frame.
 	/// </summary>
 	public class CH_frame
 	{	

@@ -2,7 +2,7 @@ using System;
 namespace Garterel
 {
 	/// <summary>
-	/// Description r讣e de C_SQL.
+	/// Description résumée de C_SQL.
 	/// </summary>
 	public class C_SQL
 	{
@@ -69,7 +69,7 @@ namespace Garterel
 			return requete;
 		}
 		// Where liste
-		// remarque les deux listes doivent tre de la mme taille
+		// remarque les deux listes doivent être de la même taille
 		private static string sql_Where( string[] mchamps,string[] mvaleur, bool and/* and =true or =false*/)
 		{
 			string requete="";
@@ -124,8 +124,8 @@ namespace Garterel
 		//-------------
 		public static string makeSqlAdd(string nomtable, string[]mchamps ,string[] mvaleur)
 		{
-			// remplis une chaine avec une //requete ddie a ladition d'une ligne dans une table
-			// remarque les deux listes mchamp et mvaleur doivent tre de la mme taille
+			// remplis une chaine avec une //requete dédiée à l'addition d'une ligne dans une table
+			// remarque les deux listes mchamp et mvaleur doivent être de la même taille
 			string sql="INSERT INTO ";
 			sql= sql + "["+nomtable + "] ";
 			sql+="(";
