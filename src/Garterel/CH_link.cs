@@ -53,7 +53,7 @@ namespace Garterel
 		private string mstring="";
 		/// <summary>
 		/// Builds the anchor with its attributes and the optional nested element in between; a null
-		/// href or target throws.
+		/// href or target is written with an empty value.
 		/// </summary>
 		public string To_HTM()
 		{
